@@ -1,0 +1,7 @@
+namespace IxraTia.Sante.Services.Interfaces
+{
+    public interface IDeviceService
+    {
+        void CloseApp();
+    }
+}

@@ -1,0 +1,7 @@
+namespace IxraTia.Sante.Services.Interfaces
+{
+    public interface IImageService
+    {
+        byte[] ResizeImage(byte[] bytes);
+    }
+}

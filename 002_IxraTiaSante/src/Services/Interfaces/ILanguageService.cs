@@ -1,0 +1,11 @@
+using System.Globalization;
+
+namespace IxraTia.Sante.Services.Interfaces
+{
+    public interface ILanguageService
+    {
+        CultureInfo GetCurrentCultureInfo();
+
+        void SetLocale(CultureInfo ci);
+    }
+}
