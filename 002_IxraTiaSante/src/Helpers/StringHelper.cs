@@ -16,7 +16,7 @@ namespace IxraTia.Sante.Helpers
         /// Capitalises each word: first letter upper, the rest lower. Null, empty and one-character
         /// strings come back unchanged.
         /// </summary>
-        public static string CamelCase(string chaine)
+        public static string CamelCase(this string chaine)
         {
             if (!string.IsNullOrEmpty(chaine) && chaine.Length > 1)
             {

@@ -21,7 +21,7 @@ namespace IxraTia.Sante.Models
 		/// Id is a plain primary key, not auto-increment, so callers supply it. Inserting an
 		/// existing Id breaks the key constraint.
 		/// </summary>
-		public Answer(long id, long questionId, string text, string cultureInfo, string link)
+		public Answer(long id, long questionId, string text, string cultureInfo, string link = null)
 		{
 			Id = id;
 			QuestionId = questionId;

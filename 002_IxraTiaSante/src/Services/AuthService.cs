@@ -110,7 +110,7 @@ public class AuthService : IAuthService
 
                 _logger.Info("ACCESS Token received");
 
-                var decodedToken = JsonWebToken.DecodeToObject<Dictionary<string, object>>(loginResult.IdentityToken);
+                var decodedToken = new JwtDecoder(new JWT.Serializers.JsonNetSerializer(), new JwtBase64UrlEncoder()).DecodeToObject<Dictionary<string, object>>(loginResult.IdentityToken);
                 var email = decodedToken["email"];
                 Preferences.Set("oauth_login", email?.ToString()??"");
                 _logger.Debug($"Email : {email}");
@@ -319,7 +319,7 @@ public class AuthService : IAuthService
                 return false;
             }
 
-            var decodedToken = JsonWebToken.DecodeToObject<Dictionary<string, object>>(loginResult.IdentityToken);
+            var decodedToken = new JwtDecoder(new JWT.Serializers.JsonNetSerializer(), new JwtBase64UrlEncoder()).DecodeToObject<Dictionary<string, object>>(loginResult.IdentityToken);
             var email = decodedToken["email"];
             Preferences.Set("oauth_login", email?.ToString() ?? "");
             await UpdateIpaasEmailAsync();

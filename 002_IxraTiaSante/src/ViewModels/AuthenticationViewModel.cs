@@ -661,7 +661,7 @@ namespace IxraTia.Sante.ViewModels
             if ( isRooted)
             {
                 TaskCompletionSource<bool> tcsPopup = new TaskCompletionSource<bool>();
-                await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgRoot"], tcsPopup: tcsPopup));
+                await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgRoot"], tcs: tcsPopup));
                 // The app waits for the user to dismiss the root alert before closing. Init
                 // returns true so that no further setup runs.
                 bool popupResult = await tcsPopup.Task;

@@ -19,7 +19,6 @@ namespace IxraTia.Sante.ViewModels
     using IxraTia.Sante.Properties;
     using IxraTia.Sante.Services.DataTransferService;
     using IxraTia.Sante.Services.Interfaces;
-    using IxraTia.Sante.Services.ServiceAgents;
     using IxraTia.Sante.Views;
     using IxraTia.Sante.Views.ContactUs;
     using IxraTia.Sante.Views.FAQ;

@@ -145,7 +145,7 @@ namespace IxraTia.Sante.ViewModels
                                                     new Span { Text = Resources["LblEmergencyHelp3Text"] },
                                                     new Span { Text = " "},
                                                     new Span { Text = Resources["LblEmergencyHelp3Link"].ToUpper(), FontAttributes = FontAttributes.Bold, ForegroundColor = Constants.Green }
-                                                }, isLink: true),
+                                                }, isLinkable: true),
                                                 new EmergencyDetailWrapper(4, Resources["LblEmergencyHelp4"], new List<Span>{
                                                     new Span { Text = Resources["LblEmergencyHelp4Text"] }
                                                 })

@@ -3,13 +3,10 @@ namespace IxraTia.Sante.ViewModels
     using IxraTia.Sante.Commons;
     using IxraTia.Sante.Models;
     using IxraTia.Sante.Repositories;
-    using IxraTia.Sante.Repositories.QueryOptions;
     using IxraTia.Sante.Services;
-    using IxraTia.Sante.Services.Exceptions;
     using IxraTia.Sante.Services.Interfaces;
     using IxraTia.Sante.ViewModels.Wrappers;
     using IxraTia.Sante.Views;
-    using PageUpX.DataAccess;
     using Rg.Plugins.Popup.Extensions;
     using System;
     using System.Collections.Generic;
@@ -18,7 +15,6 @@ namespace IxraTia.Sante.ViewModels
     using System.Linq;
     using System.Threading.Tasks;
     using System.Windows.Input;
-    using WebServices.Models;
     using Xamarin.Essentials;
     using Xamarin.Forms;
 
@@ -66,7 +62,7 @@ namespace IxraTia.Sante.ViewModels
         /// </summary>
         public TPCardViewModel(INavigation navigation) : base(navigation)
         {
-            Title = IsSanteApp ? Resources[$"{nameof(Resources.BtnMenuTPCard)}"] : Resources[$"{nameof(Resources.BtnMenuMyBenefits)}"];
+            Title = IsSanteApp ? Resources[$"{nameof(Properties.SanteResources.BtnMenuTPCard)}"] : Resources[$"{nameof(Properties.SanteResources.BtnMenuMyBenefits)}"];
             _cryptographyService = DependencyService.Get<ICryptographyService>();
             _tpCardRepository = new RepositoryFactory().GetTpCardRepository();
             Init();
@@ -74,12 +70,12 @@ namespace IxraTia.Sante.ViewModels
             MessagingCenter.Unsubscribe<object, string>(this, "ChangeLanguage");
             MessagingCenter.Subscribe<object, string>(this, "ChangeLanguage", (sender, message) =>
             {
-                Title = IsSanteApp ? Resources[$"{nameof(Resources.BtnMenuTPCard)}"] : Resources[$"{nameof(Resources.BtnMenuMyBenefits)}"];
+                Title = IsSanteApp ? Resources[$"{nameof(Properties.SanteResources.BtnMenuTPCard)}"] : Resources[$"{nameof(Properties.SanteResources.BtnMenuMyBenefits)}"];
                 // CurrentCard stays null until a year has loaded, so the null-conditional access
                 // is needed here.
                 if (CurrentCard?.UpdatedAt != null)
                 {
-                    LastUpdate = $"{Resources[$"{nameof(Resources.LblLastUpdate)}"]}{CurrentCard.UpdatedAt.Value.ToString("dd/MM/yy à HH\\hmm")}";
+                    LastUpdate = $"{Resources[$"{nameof(Properties.SanteResources.LblLastUpdate)}"]}{CurrentCard.UpdatedAt.Value.ToString("dd/MM/yy à HH\\hmm")}";
                 }
                 else
                 {
@@ -105,7 +101,7 @@ namespace IxraTia.Sante.ViewModels
 
                 await Task.Delay(TimeSpan.FromSeconds(1));
 
-                await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Resources.MsgComingSoon)}"], Resources[$"{nameof(Resources.TitlePopupInfo)}"]));
+                await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Properties.SanteResources.MsgComingSoon)}"], Resources[$"{nameof(Properties.SanteResources.TitlePopupInfo)}"]));
             }
             catch (Exception ex)
             {
@@ -255,7 +251,7 @@ namespace IxraTia.Sante.ViewModels
                 _currentCard = value;
                 RaisePropertyChanged(nameof(CurrentCard));
                 if (_currentCard.UpdatedAt != null)
-                    LastUpdate = $"{Resources[$"{nameof(Resources.LblLastUpdate)}"]}{_currentCard.UpdatedAt.Value.ToString("dd/MM/yy à HH\\hmm")}";
+                    LastUpdate = $"{Resources[$"{nameof(Properties.SanteResources.LblLastUpdate)}"]}{_currentCard.UpdatedAt.Value.ToString("dd/MM/yy à HH\\hmm")}";
                 else
                     LastUpdate = string.Empty;
                 CheckForButtonColors();
@@ -391,7 +387,7 @@ namespace IxraTia.Sante.ViewModels
                 if (new FileInfo(Path.Combine(FileSystem.AppDataDirectory, $"CourrierCarteTP_{_selectedYear}.pdf")).Exists)
                     DependencyService.Get<IPrintService>().Print(File.OpenRead(Path.Combine(FileSystem.AppDataDirectory, $"CourrierCarteTP_{_selectedYear}.pdf")), $"CourrierCarteTP_{_selectedYear}");
                 else
-                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Resources.MsgCantPrintCourrierCarteTP)}"]));
+                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Properties.SanteResources.MsgCantPrintCourrierCarteTP)}"]));
             }
             catch (Exception ex)
             {
@@ -413,7 +409,7 @@ namespace IxraTia.Sante.ViewModels
             try
             {
                 if (IsBusy) return;
-                if (IsLoaded) { await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Resources.MsgCardLoading)}"])); return; }
+                if (IsLoaded) { await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Properties.SanteResources.MsgCardLoading)}"])); return; }
                 if (TpCards?.Any() != true) return;
                 IsBusy = true;
 
@@ -450,7 +446,7 @@ namespace IxraTia.Sante.ViewModels
                 }
                 else
                 {
-                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Resources.MsgCantSendCourrierCarteTP)}"]));
+                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Properties.SanteResources.MsgCantSendCourrierCarteTP)}"]));
                 }
             }
             catch (Exception ex)
@@ -488,7 +484,7 @@ namespace IxraTia.Sante.ViewModels
                     // The list is replaced with an empty one on failure, so pages from the
                     // previously selected year are no longer shown.
                     TpCards = new ObservableCollection<TpCardWrapper>();
-                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Resources.MsgTpCardNotAvailable)}"]));
+                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources[$"{nameof(Properties.SanteResources.MsgTpCardNotAvailable)}"]));
                 }
             }
             catch (Exception ex)

@@ -17,12 +17,12 @@ namespace IxraTia.Sante.ViewModels
         #region -- Constructor --
         public UsefulLinksAndNumbersViewModel(INavigation navigation, bool navigateToUsefulNumbers) : base(navigation)
         {
-            Title = IsExpatApp ? Resources[$"{nameof(Resources.LblUsefulLinks)}"] : Resources[$"{nameof(Resources.BtnMenuLinks)}"];
+            Title = IsExpatApp ? Resources[$"{nameof(Properties.SanteResources.LblUsefulLinks)}"] : Resources[$"{nameof(Properties.SanteResources.BtnMenuLinks)}"];
 
             Tabs = new ObservableCollection<TabModel>
             {
-                new TabModel { Title = Resources[$"{nameof(Resources.BtnLink)}"], IsOpenned = !navigateToUsefulNumbers, View = new UsefulLinksView() },
-                new TabModel { Title = Resources[$"{nameof(Resources.BtnNumbers)}"], IsOpenned = navigateToUsefulNumbers, View = new UsefulNumbersView() },
+                new TabModel { Title = Resources[$"{nameof(Properties.SanteResources.BtnLink)}"], IsOpenned = !navigateToUsefulNumbers, View = new UsefulLinksView() },
+                new TabModel { Title = Resources[$"{nameof(Properties.SanteResources.BtnNumbers)}"], IsOpenned = navigateToUsefulNumbers, View = new UsefulNumbersView() },
             };
 
             if (navigateToUsefulNumbers)
@@ -36,12 +36,12 @@ namespace IxraTia.Sante.ViewModels
             // user last selected.
             MessagingCenter.Subscribe<object, string>(this, "ChangeLanguage", (sender, message) =>
             {
-                Title = IsExpatApp ? Resources[$"{nameof(Resources.LblUsefulLinks)}"] : Resources[$"{nameof(Resources.BtnMenuLinks)}"];
+                Title = IsExpatApp ? Resources[$"{nameof(Properties.SanteResources.LblUsefulLinks)}"] : Resources[$"{nameof(Properties.SanteResources.BtnMenuLinks)}"];
 
                 Tabs = new ObservableCollection<TabModel>
                 {
-                    new TabModel { Title = Resources[$"{nameof(Resources.BtnLink)}"], IsOpenned = !navigateToUsefulNumbers, View = new UsefulLinksView() },
-                    new TabModel { Title = Resources[$"{nameof(Resources.BtnNumbers)}"], IsOpenned = navigateToUsefulNumbers, View = new UsefulNumbersView() },
+                    new TabModel { Title = Resources[$"{nameof(Properties.SanteResources.BtnLink)}"], IsOpenned = !navigateToUsefulNumbers, View = new UsefulLinksView() },
+                    new TabModel { Title = Resources[$"{nameof(Properties.SanteResources.BtnNumbers)}"], IsOpenned = navigateToUsefulNumbers, View = new UsefulNumbersView() },
                 };
 
                 if (navigateToUsefulNumbers)
@@ -95,7 +95,7 @@ namespace IxraTia.Sante.ViewModels
             {
                 Constants.Exception = ex;
                 Constants.Status = new Statut { Message = ex.Message };
-                await ShowExceptionOrErrorMessage(Resources[$"{nameof(Resources.MsgServiceDown)}"]);
+                await ShowExceptionOrErrorMessage(Resources[$"{nameof(Properties.SanteResources.MsgServiceDown)}"]);
                 _loggerService.Error(ex);
             }
         }

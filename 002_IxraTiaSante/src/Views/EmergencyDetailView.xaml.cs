@@ -1,4 +1,3 @@
-using IxraTia.Sante.Tools.Helpers;
 using IxraTia.Sante.ViewModels;
 using IxraTia.Sante.ViewModels.Wrappers;
 using Rg.Plugins.Popup;

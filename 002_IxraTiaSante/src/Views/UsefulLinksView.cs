@@ -1,5 +1,4 @@
 using IxraTia.Sante.Models;
-using IxraTia.Sante.Resources;
 using IxraTia.Sante.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -82,6 +82,14 @@ namespace IxraTia.Sante.Droid.Services
         }
 
         /// <summary>
+        /// Logs an exception alone, as the error form with no text.
+        /// </summary>
+        public void Error(Exception ex)
+        {
+            Error(null, ex);
+        }
+
+        /// <summary>
         /// The info.
         /// </summary>
         /// <param name="info">

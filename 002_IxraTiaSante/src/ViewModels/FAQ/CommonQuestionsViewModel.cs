@@ -4,11 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using IxraTia.Sante.Commons;
-using IxraTia.Sante.Interfaces;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.Repositories;
 using IxraTia.Sante.ViewModels.Wrappers;
-using PageUpX.DataAccess;
 using Xamarin.Forms;
 
 namespace IxraTia.Sante.ViewModels.FAQ

@@ -14,13 +14,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using IxraTia.Sante.Views;
 using Constants = IxraTia.Sante.Commons.Constants;
-using PageUpX.Core.Services.Interfaces;
-using IxraTia.Sante.Commons.Enums;
 using IxraTia.Sante.Views.Popups;
 using Settings = IxraTia.Sante.Commons.Settings;
 using Rg.Plugins.Popup.Services;
 using Position = Xamarin.Forms.Maps.Position;
-using PageUpX.DataAccess.SQLite;
 
 
 namespace IxraTia.Sante.ViewModels.Geolocalization

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.ViewModels.Wrappers;
-using PageUpX.Core.Extentions;
 using Plugin.Geolocator;
 using Xamarin.Essentials;
 using Xamarin.Forms;

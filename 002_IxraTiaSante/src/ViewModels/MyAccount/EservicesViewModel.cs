@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using IxraTia.Sante.Commons;
-using IxraTia.Sante.Erro;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.Views;
 using Rg.Plugins.Popup.Extensions;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.DTOs;
-using IxraTia.Sante.Erro;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.ViewModels.Wrappers;
 using IxraTia.Sante.Views;

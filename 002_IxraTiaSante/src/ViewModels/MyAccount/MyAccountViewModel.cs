@@ -1,5 +1,4 @@
 using IxraTia.Sante.Views.MyAccount;
-using PageUpX.Core.Enums;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

@@ -187,7 +187,7 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 // param must be a ReimbursementWrapper; anything else leaves SelectedAct null and
                 // this line throws into the catch below.
                 Constants.SelectedAct.ReimbursementCurrencyId = _currencyId;
-                MessagingCenter.Send(nameof(Constants.Reimbursements), nameof(Navigate), "details");
+                MessagingCenter.Send(nameof(Constants.Reimbursements), "Navigate", "details");
             }
             catch (Exception e)
             {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using IxraTia.Sante.AppObjects.MethodArgument;
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.ViewModels.Wrappers;

@@ -1,6 +1,5 @@
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.DTOs;
-using IxraTia.Sante.Services.Contracts;
 using System;
 
 namespace IxraTia.Sante.ViewModels.Wrappers

@@ -1,6 +1,5 @@
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.DTOs;
-using IxraTia.Sante.Services.Contracts;
 using Plugin.Geolocator.Abstractions;
 
 namespace IxraTia.Sante.ViewModels.Wrappers

@@ -1,6 +1,5 @@
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.DTOs;
-using IxraTia.Sante.Services.Contracts;
 using System.Collections.ObjectModel;
 
 namespace IxraTia.Sante.ViewModels.Wrappers

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using IxraTia.Sante.ViewModels.ContactUs;
-using IxraTia.Sante.Helpers.Extensions;
-using PageUpX.Core.Migration;
 
 namespace IxraTia.Sante.Views.ContactUs
 {

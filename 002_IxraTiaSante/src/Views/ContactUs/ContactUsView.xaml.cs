@@ -1,5 +1,4 @@
 using IxraTia.Sante.ViewModels.ContactUs;
-using PageUpX.DataAccess;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using IxraTia.Sante.ViewModels.FAQ;
-using IxraTia.Sante.Helpers.Extensions;
 
 namespace IxraTia.Sante.Views.FAQ
 {

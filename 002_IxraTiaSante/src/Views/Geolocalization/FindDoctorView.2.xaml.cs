@@ -3,14 +3,13 @@ using IxraTia.Sante.Helpers;
 using IxraTia.Sante.Models;
 using IxraTia.Sante.Services;
 using IxraTia.Sante.ViewModels.Geolocalization;
-using IxraTia.Sante.Views.PopUpViews;
+using IxraTia.Sante.ViewModels.Wrappers;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
 
 namespace IxraTia.Sante.Views.Geolocalization
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FindDoctorView : ContentPage
     {
         /// <summary>
@@ -21,12 +20,6 @@ namespace IxraTia.Sante.Views.Geolocalization
 
         private BindableMap Map;
         private ListView PartnerListview;
-
-        public FindDoctorView()
-        {
-            InitializeComponent();
-
-        }
 
         /// <summary>
         /// Builds the page in code. Children added later draw on top of earlier ones in the same
@@ -376,12 +369,12 @@ namespace IxraTia.Sante.Views.Geolocalization
 
         private void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            Partner partner = e.Item as Partner;
+            GeolocalizationWrapper partner = e.Item as GeolocalizationWrapper;
             if (partner != null)
             {
                 // Centres the map 1 km around the tapped partner's address; the map and list share
                 // row 4, so this is what the member sees when they switch back to the map.
-                Map.MoveToRegion(MapSpan.FromCenterAndRadius(partner.Address.Position, Distance.FromKilometers(1)));
+                Map.MoveToRegion(MapSpan.FromCenterAndRadius(partner.Position, Distance.FromKilometers(1)));
                 // Clearing the selection lets the same row be tapped again; without it ItemTapped
                 // still fires, but SelectedPartner stays on the old item through the two-way
                 // SelectedItem binding.

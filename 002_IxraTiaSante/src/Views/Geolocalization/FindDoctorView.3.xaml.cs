@@ -12,12 +12,12 @@ namespace IxraTia.Sante.Views.Geolocalization
         /// </summary>
         private object LoadDataTemplate()
         {
-            var partnerListview = this.FindByName<object>("PartnerListview");
+            var partnerListview = PartnerListview;
 
             var grid = new Grid();
             grid.BackgroundColor = (Color)FindCellResource("VeryLightBlue");
             grid.SetValue(Grid.ColumnSpacingProperty, 0d);
-            grid.SetValue(Layout.PaddingProperty, new Thickness(20d, 10d));
+            grid.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(20d, 10d));
             grid.SetValue(Grid.RowSpacingProperty, 0d);
 
             var firstRow = new RowDefinition();
@@ -95,7 +95,7 @@ namespace IxraTia.Sante.Views.Geolocalization
             // under the marker.
             mapLayout.SetValue(Grid.RowSpanProperty, 2);
             mapLayout.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Center);
-            mapLayout.SetValue(Layout.PaddingProperty, new Thickness(10d));
+            mapLayout.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10d));
             mapLayout.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
 
             var mapTap = new TapGestureRecognizer();
@@ -129,6 +129,33 @@ namespace IxraTia.Sante.Views.Geolocalization
             // This falls back to the application dictionary. Its indexer throws if the key is in
             // neither dictionary, so every key used above must exist in one of them.
             return Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// The partner list's row template; the rows are built by the page's LoadDataTemplate.
+        /// </summary>
+        private class PartnerItemTemplate
+        {
+            internal FindDoctorView root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
+        /// <summary>
+        /// The address suggestion list's row template: one label with the address on one line.
+        /// </summary>
+        private class AddressItemTemplate
+        {
+            internal FindDoctorView root;
+            internal object[] parentValues;
+
+            internal object LoadDataTemplate()
+            {
+                var addressLabel = new Label { Style = (Style)root.FindCellResource("SmallNormalLabel"), VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(10d, 0d) };
+                addressLabel.SetBinding(Label.TextProperty, new Binding("FullAddress"));
+                return new ViewCell { View = addressLabel };
+            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using IxraTia.Sante.Models;
-using IxraTia.Sante.Utils;
 using IxraTia.Sante.ViewModels.Geolocalization;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Maps;
 
 namespace IxraTia.Sante.Views.Geolocalization
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FindDoctorView : ContentPage
     {
         #region variables  

@@ -29,11 +29,6 @@ namespace IxraTia.Sante.Views.Geolocalization
             catch (Exception) { }
         }
 
-        private void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            (sender as ListView).SelectedItem = null;
-        }
-
         protected override bool OnBackButtonPressed()
         {
             // While the view model is busy, the back press is consumed and ignored.

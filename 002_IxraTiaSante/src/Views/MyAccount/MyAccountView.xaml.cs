@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using IxraTia.Sante.Customs;
-using IxraTia.Sante.Utilities;
 using IxraTia.Sante.Views;
 
 using IxraTia.Sante.ViewModels.MyAccount;
