@@ -2550,5 +2550,23 @@ namespace IxraTia.Sante.Properties {
                 return ResourceManager.GetString("LblHospitalization", resourceCulture);
             }
         }
+        
+        public static string LblInsurer {
+            get {
+                return ResourceManager.GetString("LblInsurer", resourceCulture);
+            }
+        }
+        
+        public static string MyProfile_email_msg_F004_confirm {
+            get {
+                return ResourceManager.GetString("MyProfile_email_msg_F004_confirm", resourceCulture);
+            }
+        }
+        
+        public static string MyProfile_email_msg_F004_cancel {
+            get {
+                return ResourceManager.GetString("MyProfile_email_msg_F004_cancel", resourceCulture);
+            }
+        }
     }
 }
