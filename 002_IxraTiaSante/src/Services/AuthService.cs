@@ -15,6 +15,8 @@ using Newtonsoft.Json;
 using IxraTia.Sante.DTOs;
 using IxraTia.Sante.Services.DataTransferService;
 
+[assembly: Dependency(typeof(IxraTia.Sante.Services.AuthService))]
+
 namespace IxraTia.Sante.Services
 {
 public class AuthService : IAuthService
