@@ -33,6 +33,9 @@ namespace Rg.Plugins.Popup.Pages
             set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
         }
 
+        /// <summary>The back key closes the popup unless the page takes it (returns true).</summary>
+        protected override bool OnBackButtonPressed() => false;
+
         /// <summary>A tap outside the popup: closes it when CloseWhenBackgroundIsClicked is set.</summary>
         public Task SendBackgroundClick()
         {

@@ -1,0 +1,67 @@
+// Stand-in for Android.App.Activity (Mono.Android): the lifecycle callbacks the system calls, the back key
+// and finishing. The stand-in phone (StandIn.Phone.Screen) plays the system's part on its UI thread.
+using System;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+    public class Activity : Context
+    {
+        public bool IsFinishing { get; private set; }
+
+        /// <summary>Raised when the activity asks to be finished; the system then pauses, stops and destroys it.</summary>
+        internal event Action Finishing;
+
+        protected virtual void OnCreate(Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnStop()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
+
+        /// <summary>The back key when nothing in the activity takes it: the activity is finished.</summary>
+        public virtual void OnBackPressed()
+        {
+            Finish();
+        }
+
+        public virtual void Finish()
+        {
+            if (IsFinishing)
+                return;
+            IsFinishing = true;
+            Finishing?.Invoke();
+        }
+
+        /// <summary>Finishes this activity and the ones below it in the task; the app has only this one.</summary>
+        public void FinishAffinity()
+        {
+            Finish();
+        }
+
+        internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+        internal void PerformStart() => OnStart();
+        internal void PerformResume() => OnResume();
+        internal void PerformPause() => OnPause();
+        internal void PerformStop() => OnStop();
+        internal void PerformDestroy() => OnDestroy();
+    }
+}
