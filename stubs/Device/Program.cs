@@ -17,7 +17,7 @@ namespace StandIn.Device
     {
         public static int Main()
         {
-            var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "appsettings.json")),
+            var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "device.json")),
                 new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }).RootElement;
             var dataDirectory = settings.GetProperty("DataDirectory").GetString();
             if (!string.IsNullOrEmpty(dataDirectory))
@@ -26,9 +26,15 @@ namespace StandIn.Device
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = culture;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
 
+            var server = new Uri(settings.GetProperty("Server").GetString());
+            if (!Answers(server))
+                StandIn.Server.StandInServer.Start(server.Port);
+            IxraTia.Sante.Commons.Settings.ApiUrl = new Uri(server, "adp/v1").ToString();
+            IxraTia.Sante.Commons.Settings.EmbarkUrl = new Uri(server, "tenant").ToString();
+
             var app = Assembly.Load("IxraTia.Sante.Droid");
             var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            Console.WriteLine("Stand-in phone: data in " + StandInDevice.DataDirectory + ", language " + culture.Name + ". Type help for the commands.");
+            Console.WriteLine("Stand-in phone: data in " + StandInDevice.DataDirectory + ", language " + culture.Name + ", server " + server + ". Type help for the commands.");
 
             using (var screen = Screen.Launch(launcher))
             {
@@ -49,6 +55,20 @@ namespace StandIn.Device
                 }
             }
             return 0;
+        }
+
+        private static bool Answers(Uri server)
+        {
+            try
+            {
+                using (var http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(2) })
+                    http.GetAsync(server).GetAwaiter().GetResult();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }

@@ -36,6 +36,10 @@ namespace StandIn.Phone
         private Page _shownPage;
         private int _crashesSeen;
         private string _notice;
+        private TextBrowser _browser;
+
+        /// <summary>The phone's screen while an app runs on it; it plays the system that starts activities.</summary>
+        internal static Screen Current { get; private set; }
 
         private Screen()
         {
@@ -58,6 +62,7 @@ namespace StandIn.Phone
         public static Screen Launch(Type activityType)
         {
             var screen = new Screen();
+            Current = screen;
             try
             {
                 screen._ui.Invoke(() =>
@@ -116,7 +121,9 @@ namespace StandIn.Phone
                 case "back":
                     _ui.Invoke(() =>
                     {
-                        if (!_dialogs.Back())
+                        if (_browser != null)
+                            _browser = null;
+                        else if (!_dialogs.Back())
                             _activity.OnBackPressed();
                     }, Patience);
                     break;
@@ -217,6 +224,12 @@ namespace StandIn.Phone
                 w.Line("(the app is closed)");
                 return w.ToString();
             }
+            if (_browser != null)
+            {
+                _browser.Print(w);
+                _items = w.Items;
+                return w.ToString();
+            }
             var application = (_activity as FormsAppCompatActivity)?.FormsApplication;
             var root = application?.NavigationProxy.ModalStack.LastOrDefault() ?? application?.MainPage;
             var popups = PopupNavigation.Instance.PopupStack.ToList();
@@ -260,6 +273,50 @@ namespace StandIn.Phone
             shown?.SendDisappearing();
             shown = page;
             page?.SendAppearing();
+        }
+
+        /// <summary>
+        /// Starts what an intent names, as the system does: a web address opens in the phone's browser, on top
+        /// of the app; another one starts the app's activity whose IntentFilter has the action and the scheme,
+        /// with the intent; anything else is shown as handed to an outside app.
+        /// </summary>
+        internal void StartActivity(Android.Content.Intent intent)
+        {
+            var scheme = intent.Data?.Scheme;
+            if (intent.Action == Android.Content.Intent.ActionView && (scheme == "http" || scheme == "https"))
+            {
+                _ui.Post(() =>
+                {
+                    _browser = new TextBrowser(uri =>
+                    {
+                        _browser = null;
+                        StartActivity(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(uri.ToString())));
+                    });
+                    _browser.Open(intent.DataString);
+                });
+                return;
+            }
+            var target = _activity.GetType().Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttributes(typeof(IntentFilterAttribute), false)
+                .Cast<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action) && f.DataScheme != null && f.DataScheme == scheme));
+            if (target == null)
+            {
+                StandInDevice.Show(intent.Action, intent.DataString);
+                return;
+            }
+            _ui.Post(() =>
+            {
+                var activity = (Activity)System.Activator.CreateInstance(target);
+                activity.Intent = intent;
+                activity.Finishing += () => _ui.Post(() =>
+                {
+                    activity.PerformPause();
+                    activity.PerformStop();
+                    activity.PerformDestroy();
+                });
+                activity.PerformCreate(null);
+                activity.PerformStart();
+                activity.PerformResume();
+            });
         }
 
         private void OnShowing(string app, string text)

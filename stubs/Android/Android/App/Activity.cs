@@ -10,6 +10,9 @@ namespace Android.App
     {
         public bool IsFinishing { get; private set; }
 
+        /// <summary>The intent that started the activity.</summary>
+        public Intent Intent { get; internal set; }
+
         /// <summary>Raised when the activity asks to be finished; the system then pauses, stops and destroys it.</summary>
         internal event Action Finishing;
 

@@ -12,5 +12,8 @@ namespace Android.App
         public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
+        public bool NoHistory { get; set; }
+        public LaunchMode LaunchMode { get; set; }
+        public bool Exported { get; set; }
     }
 }
