@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Plugin.CurrentActivity;
@@ -19,6 +22,25 @@ namespace IxraTia.Sante.Droid
             CrossCurrentActivity.Current.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
             LoadApplication(new App());
+        }
+
+        private readonly Dictionary<int, Action<int, Result, Intent>> _resultCallbacks = new Dictionary<int, Action<int, Result, Intent>>();
+
+        /// <summary>
+        /// Starts an activity for a result (the camera, the gallery, a file picker) and hands that result to the
+        /// callback.
+        /// </summary>
+        public void StartActivity(Intent intent, int requestCode, Action<int, Result, Intent> resultCallback)
+        {
+            _resultCallbacks[requestCode] = resultCallback;
+            StartActivityForResult(intent, requestCode);
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (_resultCallbacks.Remove(requestCode, out var resultCallback))
+                resultCallback(requestCode, resultCode, data);
         }
     }
 }

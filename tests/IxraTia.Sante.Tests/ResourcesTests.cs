@@ -26,7 +26,7 @@ namespace IxraTia.Sante.Tests
 
             var french = new LocalizedResources(typeof(SanteResources), "FR");
             var english = new LocalizedResources(typeof(SanteResources), "EN");
-            Assert.Empty(keys.Where(k => string.IsNullOrEmpty(french[k]) || string.IsNullOrEmpty(english[k])));
+            Assert.DoesNotContain(keys, k => string.IsNullOrEmpty(french[k]) || string.IsNullOrEmpty(english[k]));
             Assert.NotEqual(french["BtnLogIn"], english["BtnLogIn"]);
         }
 

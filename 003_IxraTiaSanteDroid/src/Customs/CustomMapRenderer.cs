@@ -18,6 +18,7 @@ using Java.Lang;
 using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
+using Xamarin.Forms.Maps.Android;
 using Xamarin.Forms.Platform.Android;
 
 [assembly: ExportRenderer(typeof(IxraTia.Sante.Customs.BindableMap), typeof(IxraTia.Sante.Droid.Customs.CustomMapRenderer))]

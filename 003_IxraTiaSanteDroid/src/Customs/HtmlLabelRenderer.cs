@@ -7,6 +7,8 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(IxraTia.Sante.Customs.HtmlLabel), typeof(IxraTia.Sante.Droid.Customs.HtmlLabelRenderer))]
+
 namespace IxraTia.Sante.Droid.Customs
 {
     /// <summary>

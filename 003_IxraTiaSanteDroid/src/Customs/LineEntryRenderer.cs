@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
-using Android.Text.Format;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 

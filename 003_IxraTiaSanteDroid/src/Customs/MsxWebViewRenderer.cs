@@ -22,6 +22,8 @@ using Xamarin.Forms.Platform.Android;
 using Application = Android.App.Application;
 using Exception = System.Exception;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(IxraTia.Sante.Customs.MsxWebView), typeof(IxraTia.Sante.Droid.Customs.MsxWebViewRenderer))]
+
 namespace IxraTia.Sante.Droid.Customs
 {
     public class MsxWebViewRenderer : WebViewRenderer
@@ -384,6 +386,7 @@ namespace IxraTia.Sante.Droid.Customs
             public class JsValue : Java.Lang.Object, IValueCallback
             {
                 public string Value { get; set; }
+                public void OnReceiveValue(Java.Lang.Object value) => Value = value?.ToString();
             }
             #endregion "Public Functions"
         }

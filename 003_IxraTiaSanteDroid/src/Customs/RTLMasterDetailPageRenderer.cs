@@ -2,6 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android.AppCompat;
 using Android.Content;
 
+[assembly: ExportRenderer(typeof(IxraTia.Sante.ViewModels.MasterDetailPage), typeof(IxraTia.Sante.Droid.Customs.RTLMasterDetailPageRenderer))]
+
 namespace IxraTia.Sante.Droid.Customs
 {
 	/// <summary>

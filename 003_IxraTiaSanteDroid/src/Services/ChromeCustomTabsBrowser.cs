@@ -15,7 +15,7 @@ namespace IxraTia.Sante.Droid.Services
     /// <summary>
     /// Opens the sign-in tenant's pages in a custom tab of the system browser. The tenant's redirect
     /// to the app's scheme comes back through OidcCallbackActivity, which completes the pending call.
-    /// A hidden call (sign-out) is sent without showing anything.
+    /// A hidden call (sign-out) is sent without showing anything; its redirect to the app is its answer.
     /// </summary>
     public class ChromeCustomTabsBrowser : ISessionBrowser
     {
@@ -25,7 +25,7 @@ namespace IxraTia.Sante.Droid.Services
         {
             if (options.DisplayMode == DisplayMode.Hidden)
             {
-                using (var httpClient = new HttpClient())
+                using (var httpClient = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
                 {
                     var response = await httpClient.GetAsync(options.StartUrl, cancellationToken);
                     return new BrowserResult

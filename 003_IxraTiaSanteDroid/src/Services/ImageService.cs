@@ -1,6 +1,5 @@
 using System;
 using Android.Graphics;
-using Android.Media;
 using Android.Widget;
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.Droid.Services;

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Print;
-using Android.Print.Pdf;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -11,6 +10,8 @@ using IxraTia.Sante.Droid.Adapters;
 using Java.Lang;
 using Xamarin.Essentials;
 using Debug = System.Diagnostics.Debug;
+
+[assembly: Xamarin.Forms.Dependency(typeof(IxraTia.Sante.Droid.Services.PrintService))]
 
 namespace IxraTia.Sante.Droid.Services
 {

@@ -1,6 +1,5 @@
 using System;
 using Android.Content;
-using Android.Media.Effect;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;

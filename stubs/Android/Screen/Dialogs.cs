@@ -1,5 +1,6 @@
 // Part of the stand-in phone's screen, in place of the alert dialogs of Forms' Android platform: the alerts,
-// action sheets and prompts that pages ask for through Forms' messaging (Page.AlertSignalName...).
+// action sheets and prompts that pages ask for through Forms' messaging (Page.AlertSignalName...), and the
+// item lists of Android's AlertDialog.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +42,18 @@ namespace StandIn.Phone
                 dialog.Buttons.Add(Button(dialog, args.Cancel, () => args.SetResult(null)));
                 Open(dialog);
             });
+        }
+
+        /// <summary>A dialog with a list of items (an Android AlertDialog); the back key closes it with no answer.</summary>
+        public void ShowItems(string[] items, Action<int> click)
+        {
+            var dialog = new Dialog { Cancel = () => { } };
+            for (var i = 0; i < items.Length; i++)
+            {
+                var which = i;
+                dialog.Buttons.Add(Button(dialog, items[i], () => click(which)));
+            }
+            Open(dialog);
         }
 
         public bool IsOpen

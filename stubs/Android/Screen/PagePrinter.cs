@@ -57,6 +57,8 @@ namespace StandIn.Phone
 
         public void PrintPage(Page page, ScreenWriter w, Action openMenu)
         {
+            // A page with a registered renderer gets it, as on Android; the renderer prints what is its own.
+            _renderers.TryPrint(page, w);
             switch (page)
             {
                 case NavigationPage navigation:
@@ -110,8 +112,6 @@ namespace StandIn.Phone
         {
             if (element == null || (element is VisualElement visual && !visual.IsVisible))
                 return;
-            if (_renderers.TryPrint(element, w))
-                return;
             var tap = element is Button || element is ImageButton || element is SearchBar ? null : TapOf(element);
             if (tap != null)
                 PrintTappable(element, w, tap, PrintOwn);
@@ -140,8 +140,11 @@ namespace StandIn.Phone
             }
         }
 
+        /// <summary>The element through its registered renderer's native view, else as Forms' own renderer shows it.</summary>
         private void PrintOwn(Element element, ScreenWriter w)
         {
+            if (_renderers.TryPrint(element, w))
+                return;
             switch (element)
             {
                 case Label label:

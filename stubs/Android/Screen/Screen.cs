@@ -319,6 +319,9 @@ namespace StandIn.Phone
             });
         }
 
+        /// <summary>Shows a dialog with a list of items (Android's AlertDialog); a tap on one closes it and tells which.</summary>
+        internal void ShowItems(string[] items, Action<int> click) => _dialogs.ShowItems(items, click);
+
         private void OnShowing(string app, string text)
         {
             lock (_outside)

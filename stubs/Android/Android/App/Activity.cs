@@ -1,8 +1,10 @@
-// Stand-in for Android.App.Activity (Mono.Android): the lifecycle callbacks the system calls, the back key
-// and finishing. The stand-in phone (StandIn.Phone.Screen) plays the system's part on its UI thread.
+// Stand-in for Android.App.Activity (Mono.Android): the lifecycle callbacks the system calls, the back key,
+// finishing, its layout inflater and activities started for a result. The stand-in phone
+// (StandIn.Phone.Screen) plays the system's part on its UI thread.
 using System;
 using Android.Content;
 using Android.OS;
+using Android.Views;
 
 namespace Android.App
 {
@@ -58,6 +60,18 @@ namespace Android.App
         public void FinishAffinity()
         {
             Finish();
+        }
+
+        public LayoutInflater LayoutInflater => new LayoutInflater(this);
+
+        /// <summary>Asks the system to start the intent; its answer would come back through OnActivityResult.</summary>
+        public void StartActivityForResult(Intent intent, int requestCode)
+        {
+            StartActivity(intent);
+        }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
         }
 
         internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);

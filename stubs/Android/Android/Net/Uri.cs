@@ -1,7 +1,7 @@
 // Stand-in for Android.Net.Uri (Mono.Android): an address as the app hands it to the system.
 namespace Android.Net
 {
-    public class Uri
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string _text;
 

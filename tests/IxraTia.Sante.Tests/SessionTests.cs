@@ -1,0 +1,113 @@
+using System;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace IxraTia.Sante.Tests
+{
+    [Collection("Phone")]
+    public class SessionTests : PhoneTest
+    {
+        [Fact]
+        public void SignInBootstrapsAndShowsTheDashboard()
+        {
+            using (var screen = SignIn("alice@example.com", "alice123"))
+            {
+                var shown = screen.Render();
+                Assert.Contains("Alice MARTIN", shown);
+                Assert.Contains("Member no. 100245", shown);
+                Assert.Contains("Last reimbursement on 09/11/2026", shown);
+                Assert.Contains("277,00€", shown);
+                Assert.Contains("Find a hospital", shown);
+                Assert.Contains("Contact us", shown);
+                var guarantees = System.IO.Path.Combine(FileSystem.AppDataDirectory, "Garanties.pdf");
+                for (var i = 0; i < 100 && !System.IO.File.Exists(guarantees); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.True(System.IO.File.Exists(guarantees));
+            }
+        }
+    
+        [Fact]
+        public void FirstConnectionPopupShowsUntilItsBoxIsTickedAndARootedDeviceCloses()
+        {
+            using (var screen = Launch())
+            {
+                Assert.Contains("---- popup PopupPageView ----", screen.Render());
+                screen.Do("toggle " + Number(screen, "[ ]"));
+                Tap(screen, "(image closeblanc)");
+                Assert.DoesNotContain("---- popup", screen.Render());
+            }
+            using (var screen = Launch())
+                Assert.DoesNotContain("---- popup", screen.Render());
+
+            Xamarin.Forms.RootCheck.RootCheck.Rooted = true;
+            using (var screen = Launch())
+            {
+                Assert.Contains("Your device appears to be rooted", screen.Render());
+                Tap(screen, "(image closeblanc)");
+                Assert.True(screen.IsClosed);
+            }
+        }
+    
+        [Fact]
+        public void AWrongPasswordDoesNotSignInAndAValidSessionIsReusedAfterTheDeviceCredential()
+        {
+            Preferences.Set("showInfoFirstConnectionPopup", false);
+            using (var screen = Launch())
+            {
+                Tap(screen, "<Log in>");
+                SignInInBrowser(screen, "bruno@example.com", "wrong");
+                Assert.True(screen.WaitFor("<Sign in>", TimeSpan.FromSeconds(10)));
+                Assert.Contains("Wrong e-mail or password.", screen.Render());
+                SignInInBrowser(screen, "bruno@example.com", "bruno123");
+                Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
+            }
+            using (var screen = Launch())
+            {
+                Tap(screen, "<Se connecter>");
+                Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
+                Assert.Contains(StandInDevice.Shown, s => s.Key == "Device credential" && s.Value.EndsWith("(confirmed)"));
+            }
+        }
+    
+        [Fact]
+        public void CreatingAnAccountLinksItToTheMemberAndSignsIn()
+        {
+            Preferences.Set("showInfoFirstConnectionPopup", false);
+            using (var screen = Launch())
+            {
+                Tap(screen, "<Sign up>");
+                Assert.True(screen.WaitFor("Membership number", TimeSpan.FromSeconds(30)), screen.Render());
+                screen.Do("type " + Number(screen, "E-mail") + " chloe@example.com");
+                screen.Do("type " + Number(screen, "Password") + " chloe123");
+                screen.Do("type " + Number(screen, "Membership number") + " 300789");
+                Tap(screen, "<Submit>");
+                SignInInBrowser(screen, "chloe@example.com", "chloe123");
+                Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
+            }
+            var store = (StandIn.Server.Store)Server.Services.GetService(typeof(StandIn.Server.Store));
+            lock (store.Gate)
+                Assert.NotNull(store.AccountByEmail("chloe@example.com").MemberId);
+        }
+    
+        [Fact]
+        public void AnExpiredSessionReturnsToSignInAndLogOutClearsTheTokens()
+        {
+            using (var screen = SignIn("alice@example.com", "alice123"))
+            {
+                Preferences.Set("ipaas_token", "no-longer-known");
+                Tap(screen, "(image menubleu)");
+                Tap(screen, "Contact us");
+                Assert.True(screen.WaitFor("Your session has expired", TimeSpan.FromSeconds(30)), screen.Render());
+                Assert.Contains("---- AuthenticationView ----", screen.Render());
+            }
+            using (var screen = SignIn("alice@example.com", "alice123"))
+            {
+                Tap(screen, "(image menubleu)");
+                Tap(screen, "Log out");
+                Assert.True(screen.WaitFor("---- AuthenticationView ----", TimeSpan.FromSeconds(30)), screen.Render());
+                Assert.Equal(string.Empty, Preferences.Get("access_token", string.Empty));
+                Assert.Equal(string.Empty, Preferences.Get("ipaas_token", string.Empty));
+            }
+        }
+    }
+}
