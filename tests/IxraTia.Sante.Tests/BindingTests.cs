@@ -55,35 +55,26 @@ namespace IxraTia.Sante.Tests
         }
 
         [Fact]
-        public void ChatKeepsTheMembersAttributesSetAfterInit()
+        public void AfterSignInTheDashboardStartsTheChatWithTheMembersNumberAndNames()
         {
-            var activity = new Android.App.Activity();
-            PrirarexChat.Init(activity, new PrirarexChat.Config(Settings.PrirarexChatUrl, Settings.PrirarexChatTenantSid, Settings.PrirarexChatConfigSid));
-
-            // As PrirarexChatService.SetAttributes does, for one member and then another.
-            foreach (var member in new[] { ("100234", "Martin", "Claire"), ("200567", "Durand", "Paul") })
+            using (new Phone().SignInAsAlice())
             {
-                PrirarexChat.Instance.GetAttributes().Customs.Clear();
-                PrirarexChat.Instance.GetAttributes().Customs.Add("Numero_Adhérent", member.Item1);
-                PrirarexChat.Instance.GetAttributes().Customs.Add("Nom_Client", member.Item2);
-                PrirarexChat.Instance.GetAttributes().Customs.Add("Prenom_Client", member.Item3);
+                var sdk = StandIn.PrirarexSdk.PrirarexChat.INSTANCE;
+                Assert.Equal(Settings.PrirarexChatUrl, sdk.Configuration.Url);
+                Assert.Equal(Settings.PrirarexChatTenantSid, sdk.Configuration.TenantSid);
+                Assert.Equal(Settings.PrirarexChatConfigSid, sdk.Configuration.ConfigSid);
+                Assert.Equal(new[]
+                {
+                    new KeyValuePair<string, string>("Numero_Adhérent", "100245"),
+                    new KeyValuePair<string, string>("Nom_Client", "MARTIN"),
+                    new KeyValuePair<string, string>("Prenom_Client", "ALICE"),
+                }, PrirarexChat.Instance.GetAttributes().Customs);
             }
+        }
 
-            var expected = new[]
-            {
-                new KeyValuePair<string, string>("Numero_Adhérent", "200567"),
-                new KeyValuePair<string, string>("Nom_Client", "Durand"),
-                new KeyValuePair<string, string>("Prenom_Client", "Paul"),
-            };
-            Assert.Equal(expected, PrirarexChat.Instance.GetAttributes().Customs);
-
-            var sdk = StandIn.PrirarexSdk.PrirarexChat.INSTANCE;
-            Assert.Equal(Settings.PrirarexChatUrl, sdk.Configuration.Url);
-            Assert.Equal(Settings.PrirarexChatTenantSid, sdk.Configuration.TenantSid);
-            Assert.Equal(Settings.PrirarexChatConfigSid, sdk.Configuration.ConfigSid);
-            Assert.NotNull(sdk.Activity);
-            Assert.Equal(new object[] { "Numero_Adhérent", "200567", "Nom_Client", "Durand", "Prenom_Client", "Paul" },
-                System.Linq.Enumerable.SelectMany(sdk.getAttributes().getCustoms(), e => new[] { e.Key, e.Value }));
+        private sealed class Phone : PhoneTest
+        {
+            public StandIn.Phone.Screen SignInAsAlice() => SignIn("alice@example.com", "alice123");
         }
     }
 }

@@ -109,5 +109,69 @@ namespace IxraTia.Sante.Tests
                 Assert.Equal(string.Empty, Preferences.Get("ipaas_token", string.Empty));
             }
         }
+    
+        [Fact]
+        public void AnExpiredAccessTokenIsRefreshedWithinThirtyDaysAndSignsInAgainAfter()
+        {
+            SignIn("alice@example.com", "alice123").Dispose();
+            var refreshToken = Preferences.Get("refresh_token", string.Empty);
+
+            Preferences.Set("token_expiration_date", DateTime.Now.AddMinutes(-10));
+            using (var screen = Launch())
+            {
+                Tap(screen, "<Log in>");
+                Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
+                Assert.NotEqual(refreshToken, Preferences.Get("refresh_token", string.Empty));
+                Assert.True(Preferences.Get("token_expiration_date", DateTime.MinValue) > DateTime.Now);
+            }
+
+            Preferences.Set("token_expiration_date", DateTime.Now.AddDays(-30));
+            using (var screen = Launch())
+            {
+                Tap(screen, "<Log in>");
+                Assert.True(screen.WaitFor("---- Browser", TimeSpan.FromSeconds(30)), screen.Render());
+            }
+        }
+
+        [Fact]
+        public void AnOldAppVersionIsTurnedAwayAndAServerThatDoesNotAnswerShowsTheDaysMessage()
+        {
+            var english = new Commons.LocalizedResources(typeof(Properties.SanteResources), "EN");
+            StandInDevice.AppVersion = "0.9";
+            try
+            {
+                Preferences.Set("showInfoFirstConnectionPopup", false);
+                using (var screen = Launch())
+                {
+                    Tap(screen, "<Log in>");
+                    SignInInBrowser(screen, "bruno@example.com", "bruno123");
+                    var message = english["MsgUnauthorizedVersion"].Replace("[*]", "Expat QUALAREL").Replace("[#]", "Google Play");
+                    Assert.True(screen.WaitFor(message.Split('\n')[0], TimeSpan.FromSeconds(30)), screen.Render());
+                    Assert.DoesNotContain("---- DashboardView ----", screen.Render());
+                }
+            }
+            finally
+            {
+                StandInDevice.AppVersion = "1.0";
+            }
+
+            var apiUrl = Commons.Settings.ApiUrl;
+            Commons.Settings.ApiUrl = "http://127.0.0.1:9/adp/v1";
+            try
+            {
+                // The session signed in above is reused.
+                using (var screen = Launch())
+                {
+                    Tap(screen, "<Log in>");
+                    var weekend = DateTime.Now.DayOfWeek == DayOfWeek.Saturday || DateTime.Now.DayOfWeek == DayOfWeek.Sunday;
+                    var message = english[weekend ? "MsgAppDownWeekEnd" : "MsgAppDown"];
+                    Assert.True(screen.WaitFor(message.Split('\n')[0], TimeSpan.FromSeconds(30)), screen.Render());
+                }
+            }
+            finally
+            {
+                Commons.Settings.ApiUrl = apiUrl;
+            }
+        }
     }
 }
