@@ -5,8 +5,8 @@ namespace IxraTia.Sante.Customs
     public class PdfWebView : WebView
     {
         /// <summary>
-        /// The declaring type is string rather than PdfWebView; there is no change handler, so
-        /// setting Url loads nothing by itself.
+        /// The declaring type is string rather than PdfWebView; there is no change handler here:
+        /// the renderer loads the file when Url changes.
         /// </summary>
         public static readonly BindableProperty UrlProperty = BindableProperty.Create(propertyName: "Url",
            returnType: typeof(string),

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Net;
 using IxraTia.Sante.Customs;
 using IxraTia.Sante.Droid.Customs;
@@ -31,6 +32,14 @@ namespace IxraTia.Sante.Droid.Customs
                 // becomes "%2Fdata%2Fa+b.pdf".
                 Control.LoadUrl("file:///android_asset/pdfjs/web/viewer.html?file=" + WebUtility.UrlEncode(pdfWebView.Url));
             }
+        }
+
+        // A file written after the page shows (downloaded on the page) is loaded when Url names it.
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == PdfWebView.UrlProperty.PropertyName)
+                OnElementChanged(new ElementChangedEventArgs<WebView>(Element, Element));
         }
     }
 }

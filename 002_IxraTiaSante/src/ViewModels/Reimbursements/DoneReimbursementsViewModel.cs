@@ -59,7 +59,6 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
         }
 
         private ObservableCollection<ReimbursementGroupWrapper> _reimbursementList;
-        private string _currencyId;
 
         private ObservableCollection<ReimbursementGroupWrapper> _reimbursements;
         public ObservableCollection<ReimbursementGroupWrapper> Reimbursements
@@ -127,9 +126,6 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 {
                     // Acts are added newest first.
                     group.ActList.Acts.OrderByDescending(x => x.Date).ToList().ForEach(x => group.Add(new ReimbursementWrapper(x, group.ReimbursementCurrencyId)));
-                    // Remembers the currency of the most recently expanded group; the details page
-                    // uses it even if another group was tapped last.
-                    _currencyId = group.ReimbursementCurrencyId;
                 }
             }
             catch (Exception e)
@@ -185,8 +181,8 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 // Stored globally so the details page can read the selected act after navigation.
                 Constants.SelectedAct = param as ReimbursementWrapper;
                 // param must be a ReimbursementWrapper; anything else leaves SelectedAct null and
-                // this line throws into the catch below.
-                Constants.SelectedAct.ReimbursementCurrencyId = _currencyId;
+                // this line throws into the catch below. The currency is that of the act's payment.
+                Constants.SelectedAct.ReimbursementCurrencyId = _reimbursementList.First(x => x.Contains(Constants.SelectedAct)).ReimbursementCurrencyId;
                 MessagingCenter.Send(nameof(Constants.Reimbursements), "Navigate", "details");
             }
             catch (Exception e)

@@ -1,6 +1,7 @@
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
@@ -206,9 +207,11 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 // Parsing with the current culture relies on the month names built in Init; a
                 // mismatch throws and lands in the catch below.
                 _selectedDate = DateTime.ParseExact(string.Concat("01/", SelectedMonth, "/", SelectedYear), "dd/MMMM/yyyy", null);
-                var periodeMaxPast = DateTime.Parse("01/" + DateTime.Today.AddMonths(-1).Month + "/" + DateTime.Today.AddYears(-2).Year);
+                // The bounds are written day first, so they are read with a day-first culture
+                // whatever the device's language.
+                var periodeMaxPast = DateTime.Parse("01/" + DateTime.Today.AddMonths(-1).Month + "/" + DateTime.Today.AddYears(-2).Year, CultureInfo.GetCultureInfo("fr-FR"));
                 // Start of next month, so any date in the current month passes the check below.
-                var periodeMaxFuture = DateTime.Parse(DateTime.Today.AddMonths(1).ToString("01/MM/yyyy"));
+                var periodeMaxFuture = DateTime.Parse(DateTime.Today.AddMonths(1).ToString("01/MM/yyyy"), CultureInfo.GetCultureInfo("fr-FR"));
                 if (_selectedDate < periodeMaxPast)
                 {
                     await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgEstatementsMin"]));
