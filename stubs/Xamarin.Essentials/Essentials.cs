@@ -152,6 +152,13 @@ namespace Xamarin.Essentials
             StandInDevice.Show("Permission", typeof(TPermission).Name + ": " + StandInDevice.PermissionAnswer);
             return Task.FromResult(StandInDevice.PermissionAnswer);
         }
+
+        /// <summary>Another phone (a new data folder) has granted nothing yet.</summary>
+        internal static void Forget()
+        {
+            lock (Answers)
+                Answers.Clear();
+        }
     }
 
     public enum BrowserLaunchMode { SystemPreferred, External }

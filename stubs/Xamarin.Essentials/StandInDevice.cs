@@ -16,7 +16,7 @@ namespace Xamarin.Essentials
         {
             get => _dataDirectory ?? (_dataDirectory = Environment.GetEnvironmentVariable("STANDIN_DEVICE_DIR")
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".standin-phone"));
-            set { _dataDirectory = value; Preferences.Reload(); SecureStorage.Reload(); }
+            set { _dataDirectory = value; Preferences.Reload(); SecureStorage.Reload(); Permissions.Forget(); }
         }
 
         public static string AppVersion { get; set; } = "1.0";

@@ -42,10 +42,10 @@ namespace IxraTia.Sante.ViewModels.FAQ
                 }
             });
 
-            MessagingCenter.Unsubscribe<string, bool>("FAQIsTabsBusy", string.Empty);
-            MessagingCenter.Subscribe<string, bool>("FAQIsTabsBusy", string.Empty, (sender, isTabsBusy) =>
+            MessagingCenter.Unsubscribe<string, bool>("FAQIsBusy", string.Empty);
+            MessagingCenter.Subscribe<string, bool>("FAQIsBusy", string.Empty, (sender, isTabsBusy) =>
             {
-                if (sender == "FAQIsTabsBusy")
+                if (sender == "FAQIsBusy")
                 {
                     IsTabsBusy = isTabsBusy;
                 }
