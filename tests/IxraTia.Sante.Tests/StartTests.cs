@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using IxraTia.Sante.Droid;
 using IxraTia.Sante.Droid.Services;
-using IxraTia.Sante.Models;
 using StandIn.Phone;
 using Xamarin.Essentials;
 using Xunit;
@@ -86,15 +85,6 @@ namespace IxraTia.Sante.Tests
             CultureInfo.CurrentCulture = new CultureInfo(deviceCulture);
 
             Assert.Equal(expected, new LanguageService().GetCurrentCultureInfo().Name);
-        }
-
-        [Theory]
-        [InlineData("en-ES", "en")]
-        [InlineData("gsw_CH", "gsw")]
-        [InlineData("fr", "fr")]
-        public void PlatformCultureTakesTheLanguageCodeBeforeTheFirstDash(string platformName, string languageCode)
-        {
-            Assert.Equal(languageCode, new PlatformCulture(platformName).LanguageCode);
         }
     }
 }
