@@ -72,16 +72,7 @@ namespace StandIn.Phone
                     var activity = (Activity)System.Activator.CreateInstance(activityType);
                     screen._activity = activity;
                     screen._printer = new PagePrinter(new Renderers(activity));
-                    activity.Finishing += () => screen._ui.Post(() =>
-                    {
-                        activity.PerformPause();
-                        activity.PerformStop();
-                        activity.PerformDestroy();
-                        screen.IsClosed = true;
-                    });
-                    activity.PerformCreate(null);
-                    activity.PerformStart();
-                    activity.PerformResume();
+                    screen.Run(activity, () => screen.IsClosed = true);
                 }, Patience);
                 screen.Settle();
                 return screen;
@@ -307,16 +298,26 @@ namespace StandIn.Phone
             {
                 var activity = (Activity)System.Activator.CreateInstance(target);
                 activity.Intent = intent;
-                activity.Finishing += () => _ui.Post(() =>
-                {
-                    activity.PerformPause();
-                    activity.PerformStop();
-                    activity.PerformDestroy();
-                });
-                activity.PerformCreate(null);
-                activity.PerformStart();
-                activity.PerformResume();
+                Run(activity, () => { });
             });
+        }
+
+        /// <summary>
+        /// Takes an activity through OnCreate(null), OnStart and OnResume on the UI thread, and once it asks to
+        /// be finished through OnPause, OnStop and OnDestroy, then calls destroyed.
+        /// </summary>
+        private void Run(Activity activity, Action destroyed)
+        {
+            activity.Finishing += () => _ui.Post(() =>
+            {
+                activity.PerformPause();
+                activity.PerformStop();
+                activity.PerformDestroy();
+                destroyed();
+            });
+            activity.PerformCreate(null);
+            activity.PerformStart();
+            activity.PerformResume();
         }
 
         /// <summary>Shows a dialog with a list of items (Android's AlertDialog); a tap on one closes it and tells which.</summary>

@@ -89,15 +89,25 @@ namespace StandIn.Phone
             _parts.Clear();
             _fields.Clear();
             _action = url;
+            Read(url, html);
+        }
+
+        /// <summary>
+        /// Adds the page's parts in order: text, fields (named by their labels), buttons and links; an element
+        /// that holds fields, buttons or links is read for those.
+        /// </summary>
+        private void Read(Uri url, string html)
+        {
             foreach (Match m in Element.Matches(html))
             {
                 var tag = m.Groups[1].Value.ToLowerInvariant();
+                var inner = m.Groups[3].Value;
                 var attributes = Attributes(m.Groups[m.Groups[4].Success ? 4 : m.Groups[5].Success ? 5 : 2].Value);
-                var text = WebUtility.HtmlDecode(Regex.Replace(m.Groups[3].Value, "<[^>]*>", string.Empty)).Trim();
+                var text = WebUtility.HtmlDecode(Regex.Replace(inner, "<[^>]*>", string.Empty)).Trim();
                 if (m.Groups[5].Success)
                     _action = new Uri(url, WebUtility.HtmlDecode(attributes.TryGetValue("action", out var action) ? action : url.ToString()));
                 else if (m.Groups[4].Success)
-                    AddField(attributes);
+                    AddField(attributes, Label(html, attributes));
                 else if (tag == "title")
                     _title = text;
                 else if (tag == "button")
@@ -107,29 +117,10 @@ namespace StandIn.Phone
                     var target = new Uri(url, WebUtility.HtmlDecode(href));
                     _parts.Add(w => w.Item("<" + text + ">", new ScreenItem { Tap = () => Follow(target) }));
                 }
-                else if (tag != "label" && !m.Groups[3].Value.Contains("<input") && !m.Groups[3].Value.Contains("<button") && !m.Groups[3].Value.Contains("<a "))
+                else if (inner.Contains("<input") || inner.Contains("<button") || inner.Contains("<a "))
+                    Read(url, inner);
+                else if (tag != "label")
                     _parts.Add(w => w.Line(text));
-                if (tag == "p" && (m.Groups[3].Value.Contains("<input") || m.Groups[3].Value.Contains("<button") || m.Groups[3].Value.Contains("<a ")))
-                    Show(url, m.Groups[3].Value, keep: true);
-            }
-        }
-
-        private void Show(Uri url, string html, bool keep)
-        {
-            foreach (Match m in Element.Matches(html))
-            {
-                var attributes = Attributes(m.Groups[m.Groups[4].Success ? 4 : 2].Value);
-                var text = WebUtility.HtmlDecode(Regex.Replace(m.Groups[3].Value, "<[^>]*>", string.Empty)).Trim();
-                var tag = m.Groups[1].Value.ToLowerInvariant();
-                if (m.Groups[4].Success)
-                    AddField(attributes, Label(html, attributes));
-                else if (tag == "button")
-                    _parts.Add(w => w.Item("<" + text + ">", new ScreenItem { Tap = Submit }));
-                else if (tag == "a" && attributes.TryGetValue("href", out var href))
-                {
-                    var target = new Uri(url, WebUtility.HtmlDecode(href));
-                    _parts.Add(w => w.Item("<" + text + ">", new ScreenItem { Tap = () => Follow(target) }));
-                }
             }
         }
 
@@ -141,7 +132,7 @@ namespace StandIn.Phone
             return label.Success ? WebUtility.HtmlDecode(Regex.Replace(label.Groups[1].Value, "<[^>]*>", string.Empty)).Trim() : null;
         }
 
-        private void AddField(Dictionary<string, string> attributes, string label = null)
+        private void AddField(Dictionary<string, string> attributes, string label)
         {
             if (!attributes.TryGetValue("name", out var name))
                 return;
