@@ -22,8 +22,6 @@ namespace IxraTia.Sante.Tests
             base.Dispose();
         }
 
-        private static Data Store => (Data)Server.Services.GetService(typeof(Data));
-
         /// <summary>Reads or changes the server's copy of a member, inside the store's lock.</summary>
         private static T OnServer<T>(string memberId, Func<JsonObject, T> f)
         {

@@ -103,7 +103,7 @@ namespace IxraTia.Sante.Tests
         [Fact]
         public void ContactUsShowsTheTeamOfTheMemberFetchedOnceAndCallsItsNumber()
         {
-            var store = (StandIn.Server.Store)Server.Services.GetService(typeof(StandIn.Server.Store));
+            var store = Store;
             JsonObject team;
             lock (store.Gate)
                 team = store.Contacts["EQ-EXPAT"].AsObject();
@@ -142,7 +142,7 @@ namespace IxraTia.Sante.Tests
         [Fact]
         public void ContactUsWithoutTeamCardOrPhoneOrNetworkShowsWhatItCan()
         {
-            var store = (StandIn.Server.Store)Server.Services.GetService(typeof(StandIn.Server.Store));
+            var store = Store;
             JsonObject team;
             string phone;
             lock (store.Gate)

@@ -20,6 +20,9 @@ namespace IxraTia.Sante.Tests
     {
         public static WebApplication Server { get; private set; }
 
+        /// <summary>The server's state; lock its Gate while reading or changing it.</summary>
+        protected static StandIn.Server.Store Store => (StandIn.Server.Store)Server.Services.GetService(typeof(StandIn.Server.Store));
+
         private readonly string _phone = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
         private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
 

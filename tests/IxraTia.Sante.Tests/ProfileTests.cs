@@ -14,7 +14,6 @@ namespace IxraTia.Sante.Tests
     [Collection("Phone")]
     public class ProfileTests : PhoneTest
     {
-        private static Store Store => (Store)Server.Services.GetService(typeof(Store));
 
         // What a test changed on the shared server, put back when it ends.
         private readonly List<Action> _undo = new List<Action>();

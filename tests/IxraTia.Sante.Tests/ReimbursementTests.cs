@@ -19,7 +19,6 @@ namespace IxraTia.Sante.Tests
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(20);
         private static readonly CultureInfo English = CultureInfo.GetCultureInfo("en-US");
 
-        private static Store Store => (Store)Server.Services.GetService(typeof(Store));
 
         private static string Guarantees => Path.Combine(FileSystem.AppDataDirectory, "Garanties.pdf");
 

@@ -84,7 +84,7 @@ namespace IxraTia.Sante.Tests
                 SignInInBrowser(screen, "chloe@example.com", "chloe123");
                 Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
             }
-            var store = (StandIn.Server.Store)Server.Services.GetService(typeof(StandIn.Server.Store));
+            var store = Store;
             lock (store.Gate)
                 Assert.NotNull(store.AccountByEmail("chloe@example.com").MemberId);
         }
