@@ -117,7 +117,7 @@ namespace StandIn.Server
                 var state = Str(body["PublicationReleveDispoEspace"]) switch { "A" => "O", "D" => "N", _ => null };
                 if (service == null || state == null)
                     return Answer("ModificationDematResponse", Statut("N", "Demande incomplète"), key: "statut");
-                m["Personne"][service]["Indicateur"] = state;
+                (m["Personne"][service] ??= new JsonObject())["Indicateur"] = state;
                 return Answer("ModificationDematResponse", Statut(), "statut", ("AlerteMail", m["Personne"]["AlerteMail"]));
             }));
 

@@ -417,6 +417,33 @@ namespace IxraTia.Sante.Tests
         }
 
         [Fact]
+        public void AMemberWithoutAnEmailAlertRecordSeesItOffAndTurnsItOn()
+        {
+            var id = "9" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var store = Store;
+            lock (store.Gate)
+            {
+                var member = store.Members.First(m => Data.Str(m["Id"]) == Bruno).DeepClone().AsObject();
+                member["Id"] = id;
+                member["Personne"]["CodeLangue"] = "ENG";
+                member["Personne"].AsObject().Remove("AlerteMail");
+                member["AdhesionsListe"]["Adhesion"][0]["AdhesionDetails"]["IdInterneAdherent"] = id;
+                store.Members.Add(member);
+                store.Accounts.Add(new StandIn.Server.Account { Id = Guid.NewGuid().ToString(), Email = id + "@example.com", Password = "secret1", MemberId = id });
+            }
+            using (var screen = OpenAccount(id + "@example.com", "secret1"))
+            {
+                Tap(screen, "] E-services");
+                Assert.True(screen.WaitFor("switch: off", Wait), screen.Render());
+                screen.Do("toggle " + Number(screen, "switch: "));
+                Idle(screen);
+                Assert.Equal("O", OnServer(id, m => Data.Str(m["Personne"]["AlerteMail"]["Indicateur"])));
+                Assert.DoesNotContain("---- popup", screen.Render());
+                Assert.Contains("switch: on", screen.Render());
+            }
+        }
+
+        [Fact]
         public void AFailedEmailAlertChangeTurnsTheSwitchBackAndSaysSo()
         {
             using (var screen = OpenAccount("alice@example.com", "alice123"))

@@ -4,7 +4,9 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
+using IxraTia.Sante.Customs;
 using IxraTia.Sante.Droid.Services;
+using IxraTia.Sante.ViewModels.Wrappers;
 using IxraTia.Sante.Views;
 using Xamarin.Essentials;
 using Xunit;
@@ -56,7 +58,54 @@ namespace IxraTia.Sante.Tests
 
             Assert.NotEqual(image, encrypted);
             Assert.NotEqual(encrypted, crypto.Encrypt(image, "another-key"));
+            Assert.NotEqual(encrypted, crypto.Encrypt(image, "key-of-the-phone"));
             Assert.Equal(image, crypto.Decrypt(encrypted, "key-of-the-phone"));
+        }
+
+        [Fact]
+        public void AMapRefreshedTwiceOpensTheInfoWindowOfItsPin()
+        {
+            Preferences.Set("showInfoFirstConnectionPopup", false);
+            using (var screen = Launch())
+            {
+                Commons.Constants.PraticianCode = "HOSP";
+                Commons.Constants.Pins = new[] { ("PS-1", "Clinique Nord", 40.48), ("PS-2", "Clinique Sud", 40.38) }
+                    .Select(p => new GeolocalizationWrapper(new Models.HealthPartner { IDPS = p.Item1 }, p.Item3, -3.69, p.Item2, "Hospital", "Madrid", true, false)).ToList();
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new Xamarin.Forms.ContentPage { Content = new BindableMap() }));
+                screen.Do("");
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                {
+                    Xamarin.Forms.MessagingCenter.Send("Pins", "Refresh");
+                    Xamarin.Forms.MessagingCenter.Send("Pins", "Refresh");
+                    Xamarin.Forms.MessagingCenter.Send("InfoWindow", "Open", Commons.Constants.Pins[1]);
+                });
+                screen.Do("");
+
+                var shown = screen.Render();
+                Assert.Contains("(pin) Clinique Sud (40.38, -3.69)", shown);
+                Assert.Contains("(info window)", shown);
+            }
+        }
+
+        [Fact]
+        public void PrintingAgainUnderTheSameNameSendsOnlyTheNewDocument()
+        {
+            var name = "Print-" + Guid.NewGuid().ToString("N");
+            using (var screen = Launch())
+            {
+                try
+                {
+                    new PrintService().Print(new MemoryStream(new byte[4096]), name);
+                    new PrintService().Print(new MemoryStream(new byte[] { 1, 2, 3 }), name);
+
+                    Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(StandInDevice.DataDirectory, "print", name + ".pdf")));
+                    Assert.EndsWith(": 3 bytes printed", StandInDevice.Shown.Last().Value);
+                }
+                finally
+                {
+                    File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), name));
+                }
+            }
         }
 
         [Fact]

@@ -29,6 +29,16 @@ namespace IxraTia.Sante.Tests
             Assert.Equal(valid, StringHelper.IsValidTelFormat(phone));
         }
 
+        [Theory]
+        [InlineData("alice@example.com", true)]
+        [InlineData("Alice <alice@example.com>", false)]
+        [InlineData("", false)]
+        [InlineData(null, false)]
+        public void EmailIsABareAddress(string email, bool valid)
+        {
+            Assert.Equal(valid, StringHelper.IsValidEmail(email));
+        }
+
         [Fact]
         public void FormattersGroupDigits()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace IxraTia.Sante.Tests
     public class SessionTests : PhoneTest
     {
         [Fact]
-        public void SignInBootstrapsAndShowsTheDashboard()
+        public async Task SignInBootstrapsAndShowsTheDashboard()
         {
             using (var screen = SignIn("alice@example.com", "alice123"))
             {
@@ -20,9 +21,14 @@ namespace IxraTia.Sante.Tests
                 Assert.Contains("Find a hospital", shown);
                 Assert.Contains("Contact us", shown);
                 var guarantees = System.IO.Path.Combine(FileSystem.AppDataDirectory, "Garanties.pdf");
-                for (var i = 0; i < 100 && !System.IO.File.Exists(guarantees); i++)
+                for (var i = 0; i < 100 && (!System.IO.File.Exists(guarantees) || Commons.Constants.LoadingGaranties); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.True(System.IO.File.Exists(guarantees));
+                // The loads of the other flavour do not run, and leave no flag set.
+                Assert.False(Commons.Constants.LoadingCourrierCarteTP || Commons.Constants.IsTpCardLoading);
+                // The tokens are kept in the secure storage only.
+                Assert.NotEmpty(await SecureStorage.GetAsync("access_token"));
+                Assert.Equal(string.Empty, Preferences.Get("access_token", string.Empty));
             }
         }
     
@@ -90,11 +96,11 @@ namespace IxraTia.Sante.Tests
         }
     
         [Fact]
-        public void AnExpiredSessionReturnsToSignInAndLogOutClearsTheTokens()
+        public async Task AnExpiredSessionReturnsToSignInAndLogOutClearsTheTokens()
         {
             using (var screen = SignIn("alice@example.com", "alice123"))
             {
-                Preferences.Set("ipaas_token", "no-longer-known");
+                await SecureStorage.SetAsync("ipaas_token", "no-longer-known");
                 Tap(screen, "(image menubleu)");
                 Tap(screen, "Contact us");
                 Assert.True(screen.WaitFor("Your session has expired", TimeSpan.FromSeconds(30)), screen.Render());
@@ -105,23 +111,24 @@ namespace IxraTia.Sante.Tests
                 Tap(screen, "(image menubleu)");
                 Tap(screen, "Log out");
                 Assert.True(screen.WaitFor("---- AuthenticationView ----", TimeSpan.FromSeconds(30)), screen.Render());
-                Assert.Equal(string.Empty, Preferences.Get("access_token", string.Empty));
-                Assert.Equal(string.Empty, Preferences.Get("ipaas_token", string.Empty));
+                Assert.Equal(string.Empty, await SecureStorage.GetAsync("access_token"));
+                Assert.Equal(string.Empty, await SecureStorage.GetAsync("ipaas_token"));
             }
         }
     
         [Fact]
-        public void AnExpiredAccessTokenIsRefreshedWithinThirtyDaysAndSignsInAgainAfter()
+        public async Task AnExpiredAccessTokenIsRefreshedWithinThirtyDaysAndSignsInAgainAfter()
         {
             SignIn("alice@example.com", "alice123").Dispose();
-            var refreshToken = Preferences.Get("refresh_token", string.Empty);
+            var refreshToken = await SecureStorage.GetAsync("refresh_token");
 
-            Preferences.Set("token_expiration_date", DateTime.Now.AddMinutes(-10));
+            // Expired two minutes ago: refreshed.
+            Preferences.Set("token_expiration_date", DateTime.Now.AddMinutes(-2));
             using (var screen = Launch())
             {
                 Tap(screen, "<Log in>");
                 Assert.True(screen.WaitFor("---- DashboardView ----", TimeSpan.FromSeconds(30)), screen.Render());
-                Assert.NotEqual(refreshToken, Preferences.Get("refresh_token", string.Empty));
+                Assert.NotEqual(refreshToken, await SecureStorage.GetAsync("refresh_token"));
                 Assert.True(Preferences.Get("token_expiration_date", DateTime.MinValue) > DateTime.Now);
             }
 

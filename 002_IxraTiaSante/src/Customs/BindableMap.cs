@@ -13,6 +13,8 @@ namespace IxraTia.Sante.Customs
         {
         }
 
+        private NotifyCollectionChangedEventHandler _pinsChanged;
+
 
         /// <summary>
         /// Registered under the name "Pins". Each new collection clears the map's pins, copies the
@@ -42,9 +44,12 @@ namespace IxraTia.Sante.Customs
                     bindable.Pins.Add(pin);
                 }
 
-                // Handlers attached to an earlier collection are never detached, so that
-                // collection still changes this map's pins.
-                collection.CollectionChanged += (sender, eventArg) =>
+                // The handler attached to an earlier collection is detached, so only the bound
+                // collection changes this map's pins.
+                if (o is ObservableCollection<GeolocalizationWrapper> old)
+                    old.CollectionChanged -= bindable._pinsChanged;
+
+                bindable._pinsChanged = (sender, eventArg) =>
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -79,6 +84,7 @@ namespace IxraTia.Sante.Customs
                         }
                     });
                 };
+                collection.CollectionChanged += bindable._pinsChanged;
             });
 
         /// <summary>

@@ -119,13 +119,12 @@ namespace IxraTia.Sante.DTOs
         public string RealCostsCurrencyNameStr { get; set; }
 
         /// <summary>
-        /// This parses the currency label field through GetDecimal, so for a non-numeric label it
-        /// reads 0.
+        /// The currency label as it comes.
         /// </summary>
         [JsonIgnore]
-        public decimal RealCostsCurrencyName
+        public string RealCostsCurrencyName
         {
-            get { return GetDecimal(RealCostsCurrencyNameStr); }
+            get { return RealCostsCurrencyNameStr; }
         }
         [JsonProperty(PropertyName = "MontantSecuSociale")]
         public string SocialSecurityAmountStr { get; set; }

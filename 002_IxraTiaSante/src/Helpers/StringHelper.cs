@@ -107,13 +107,13 @@ namespace IxraTia.Sante.Helpers
             bool result = true;
             try
             {
-                // MailAddress rejects malformed input with FormatException. The regex then
-                // requires a bare local@domain form, so display-name forms that MailAddress
-                // accepts still fail.
+                // MailAddress rejects malformed input with FormatException, and an empty or null
+                // one with ArgumentException. The regex then requires a bare local@domain form,
+                // so display-name forms that MailAddress accepts still fail.
                 var addr = new System.Net.Mail.MailAddress(email);
                 result = true;
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
             {
                 result = false;
             }

@@ -36,10 +36,10 @@ public class AuthService : IAuthService
         private string SignUpAuthority = $"{Settings.EmbarkUrl}/B2C_1A_PEX_SelfIdentification";
         private string ChangeEmailAuthority = $"{Settings.EmbarkUrl}/B2C_1A_PEX_ChangeSignInName";
 
-        public string AccessToken { get => Preferences.Get("access_token", string.Empty); set => Preferences.Set("access_token", value); }
-        public string RefreshToken { get => Preferences.Get("refresh_token", string.Empty); set => Preferences.Set("refresh_token", value); }
-        public string IdToken { get => Preferences.Get("id_token", string.Empty); set => Preferences.Set("id_token", value); }
-        public string IpaasToken { get => Preferences.Get("ipaas_token", string.Empty); set => Preferences.Set("ipaas_token", value); }
+        public string AccessToken { get => SecureStorage.GetAsync("access_token").Result ?? string.Empty; set => SecureStorage.SetAsync("access_token", value).Wait(); }
+        public string RefreshToken { get => SecureStorage.GetAsync("refresh_token").Result ?? string.Empty; set => SecureStorage.SetAsync("refresh_token", value).Wait(); }
+        public string IdToken { get => SecureStorage.GetAsync("id_token").Result ?? string.Empty; set => SecureStorage.SetAsync("id_token", value).Wait(); }
+        public string IpaasToken { get => SecureStorage.GetAsync("ipaas_token").Result ?? string.Empty; set => SecureStorage.SetAsync("ipaas_token", value).Wait(); }
         public DateTime? TokenExpiracyDate { get { var expirationDate = Preferences.Get("token_expiration_date", DateTime.MinValue); return expirationDate == DateTime.MinValue ? (DateTime?)null : expirationDate; } set { if (value.HasValue) Preferences.Set("token_expiration_date", value.Value); else Preferences.Set("token_expiration_date", DateTime.MinValue); } }
 
         private readonly IBrowser _browser;
@@ -84,7 +84,7 @@ public class AuthService : IAuthService
         private bool IsTokenStillValid()
         {
             bool preferenceValuesExist = TokenExpiracyDate != null && !string.IsNullOrEmpty(AccessToken) && !string.IsNullOrEmpty(RefreshToken) && !string.IsNullOrEmpty(IdToken) && !string.IsNullOrEmpty(IpaasToken);
-            return preferenceValuesExist && TokenExpiracyDate >= DateTime.Now.AddMinutes(-5);
+            return preferenceValuesExist && TokenExpiracyDate >= DateTime.Now.AddMinutes(5);
         }
 
         private bool IsRefreshTokenStillValid()
@@ -178,9 +178,9 @@ public class AuthService : IAuthService
             try
             {
                 _logger.Info("Getting user info on endpoint : " + userInfoEndpoint);
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
                 httpClient.SetBearerToken(accessToken);
-                var response = await httpClient.GetAsync(userInfoEndpoint);
+                using var response = await httpClient.GetAsync(userInfoEndpoint);
 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -200,16 +200,17 @@ public class AuthService : IAuthService
             }
         }
 
-        private async Task UpdateIpaasEmailAsync()
+        private async Task<bool> UpdateIpaasEmailAsync()
         {
             try
             {
                 var _dataTransferHandlerService = new DataTransferHandlerService();
-                await _dataTransferHandlerService.UpdateEmailAsync(Preferences.Get("oauth_login", ""));
+                return await _dataTransferHandlerService.UpdateEmailAsync(Preferences.Get("oauth_login", ""));
             }
             catch (Exception e)
             {
                 _logger.Error("UpdateIpaasEmailAsync", e);
+                return false;
             }
         }
 
@@ -242,8 +243,8 @@ public class AuthService : IAuthService
                     return false;
                 }
 
-                var httpClient = new HttpClient();
-                var response = await httpClient.GetAsync(LogoutUrl);
+                using var httpClient = new HttpClient();
+                using var response = await httpClient.GetAsync(LogoutUrl);
 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -324,8 +325,7 @@ public class AuthService : IAuthService
             var decodedToken = new JwtDecoder(new JWT.Serializers.JsonNetSerializer(), new JwtBase64UrlEncoder()).DecodeToObject<Dictionary<string, object>>(loginResult.IdentityToken);
             var email = decodedToken["email"];
             Preferences.Set("oauth_login", email?.ToString() ?? "");
-            await UpdateIpaasEmailAsync();
-            return true;
+            return await UpdateIpaasEmailAsync();
         }
         public async Task<bool> RefreshTokenAsync()
         {

@@ -403,7 +403,7 @@ namespace IxraTia.Sante.Services
                     "FR"),
                 new Answer(21, 21, "Les réseaux Itelis, Santéclair, Viamédis vous permettent de bénéficier de tarifs négociés en Optique, Dentaire et Audioprothèse et de maîtriser ainsi votre reste à charge. " +
                                  "Comment savoir si je bénéficie du réseau ? Sur votre carte de Tiers Payant, vous trouverez la notion du réseau dont vous bénéficiez, si c'est le cas. " +
-                                 "Comment trouver un professionnel de santé ? Via la <b><font color='#6f1d81'>géolocalisation de praticiens/font></b> disponible sur l'appli mobile ou via votre Extranet Assuré.",
+                                 "Comment trouver un professionnel de santé ? Via la <b><font color='#6f1d81'>géolocalisation de praticiens</font></b> disponible sur l'appli mobile ou via votre Extranet Assuré.",
                     "FR", "findDoctor"),
                 new Answer(22, 22, $"Pour accéder à la liste des professionnels de santé du réseau de soin dont vous bénéficiez (dentiste, opticien, pharmacien ...) " +
                                  $"rendez vous à la rurbrique '<b><font color='#6f1d81'>Trouver un praticien</font></b>'. Vous accéderez à l'outil de géolocalisation pour " +
@@ -587,7 +587,7 @@ namespace IxraTia.Sante.Services
                     "FR", "contact"),
                 new Answer(84, 84,
                     $"Vous avez la possibilité d'ête informé de vos remboursements par mail et de consulter vos relevés mensuels depuis votre espace client. <br /> " +
-                    $"Pour bénéficier de l'un ou l'autre de ces services, inscrivez vous<b> < font color = '#6f1d81' > ici </ font ></ b >.",
+                    $"Pour bénéficier de l'un ou l'autre de ces services, inscrivez vous <b><font color='#6f1d81'>ici</font></b>.",
                     "FR", "eservices"),
                 new Answer(85, 85,
                     $"La consultation de vos garanties est possible à partir de votre espace client dans la rubrique Mon compte/Documents contractuels. <br /> " +
@@ -599,7 +599,7 @@ namespace IxraTia.Sante.Services
                     "FR", "estatements"),
                 new Answer(87, 87,
                     $"Afin d'établir un accord de prise en charge hospitalière, nous vous remercions de nous communiquer : <br /> " +
-                    $"-pour une hospitalisation en France, le numéro finess de votre établissement hospitalier. Pour retrouver le n° finess, cliquez<b> < font color = '#6f1d81' > ici </ font ></ b >.<br /> " +
+                    $"-pour une hospitalisation en France, le numéro finess de votre établissement hospitalier. Pour retrouver le n° finess, cliquez <b><font color='#6f1d81'>ici</font></b>.<br /> " +
                     $"-le nom et l'adresse exacte de l'établissement hospitalier,<br /> -le nom de la personne hospitalisée, <br /> -la date d'entrée, <br /> -le numéro de fax" +
                     $" de l'établissement ou l'adresse mail. <br /> Votre demande sera traitée sous un délai maximum de 72h ouvrées, avec un envoi par fax ou par mail" +
                     $" à l'établissement hospitalier, et sur demande, une copie pourra vous être adressée par mail. <br /> " +

@@ -379,6 +379,10 @@ namespace IxraTia.Sante.ViewModels
                                 }
                             })
                             .ConfigureAwait(false);
+
+                            // A loader that did not run (another flavour's, or after a failed
+                            // session check) has left its flag set.
+                            Constants.LoadingGaranties = Constants.LoadingCourrierCarteTP = Constants.IsTpCardLoading = false;
                         }
                     }
                 }
@@ -392,7 +396,7 @@ namespace IxraTia.Sante.ViewModels
             // are fetched as letters.
             var idInterneAdherentPrincipal = Constants.User.Memberships[0]?.Details?.InternalMemberId;
 
-            var certificats = Constants.User.Memberships.SelectMany(x => x.BeneficiatiesList?.Beneficiaries)?.Where(x=> x.InternalId == idInterneAdherentPrincipal)?.Where(x => x.CarteTPList?.CarteTPs != null)?.SelectMany(x => x.CarteTPList?.CarteTPs)?.OrderBy(x => x.CertificateYear);
+            var certificats = Constants.User.Memberships.SelectMany(x => x.BeneficiatiesList?.Beneficiaries ?? new List<Beneficiary>())?.Where(x=> x.InternalId == idInterneAdherentPrincipal)?.Where(x => x.CarteTPList?.CarteTPs != null)?.SelectMany(x => x.CarteTPList?.CarteTPs)?.OrderBy(x => x.CertificateYear);
 
             if (certificats != null && certificats.Any() && certificats.Select(x => x.CertificateYear).Count() >= 1)
             {
@@ -418,9 +422,9 @@ namespace IxraTia.Sante.ViewModels
                         }
                         catch (Exception ex)
                         {
-                            // Returning on a write failure leaves LoadingCourrierCarteTP set to
-                            // true.
-                            return;
+                            // A letter that cannot be written is skipped, and the other years are
+                            // still fetched.
+                            _loggerService.Error(ex: ex);
                         }
                     }
 
@@ -447,8 +451,8 @@ namespace IxraTia.Sante.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    // Returning on a failure leaves LoadingGaranties set to true.
-                    return;
+                    // The flag below is still cleared, so My benefits stops waiting.
+                    _loggerService.Error(ex: ex);
                 }
             }
 
@@ -473,7 +477,7 @@ namespace IxraTia.Sante.ViewModels
                         if (!await _authService.EnsureLoggedInWithoutRefreshAsync())
                             break;
 
-                        foreach (var card in beneficiary.CarteTPList.CarteTPs.Where(x => x != null))
+                        foreach (var card in beneficiary.CarteTPList?.CarteTPs?.Where(x => x != null) ?? Enumerable.Empty<CarteTP>())
                         {
                             _loggerService.Debug($"====> {beneficiary.FullName} : {card.CertificateId}");
 
@@ -532,6 +536,7 @@ namespace IxraTia.Sante.ViewModels
             }
             catch (Exception e)
             {
+                _loggerService.Error(ex: e);
             }
             finally
             {

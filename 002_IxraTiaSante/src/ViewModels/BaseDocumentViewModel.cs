@@ -60,17 +60,17 @@ namespace IxraTia.Sante.ViewModels
 
         /// <summary>
         /// The busy flag stops a second tap from starting another share while one is running;
-        /// finally always clears it, even after an error.
+        /// finally always clears it once the share ends, even after an error.
         /// </summary>
         public override async Task DoOnValidateCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (!IsBusy)
-                {
-                    IsBusy = true;
-                    await ShareFile();
-                }
+                IsBusy = true;
+                await ShareFile();
             }
             catch (Exception ex)
             {

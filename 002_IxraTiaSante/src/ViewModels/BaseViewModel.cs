@@ -549,15 +549,15 @@ namespace IxraTia.Sante.ViewModels
         /// </summary>
         public virtual async Task DoOnNavigateCommand(object param)
         {
+            // Leaves before IsBusy is set, outside the try, so the navigation still running keeps
+            // its busy flag.
+            if (this.IsBusy)
+            {
+                return;
+            }
+
             try
             {
-                // Leaves before IsBusy is set. The finally block still runs, so IsBusy is reset to
-                // false even when another navigation is still running.
-                if (this.IsBusy)
-                {
-                    return;
-                }
-
                 var authService = DependencyService.Get<IAuthService>();
 
                 // IsMenuOpen is cleared before any awaits, so the menu closes even if the
@@ -603,9 +603,8 @@ namespace IxraTia.Sante.ViewModels
                                 }
                                 else if (tpCardNumber == 1)
                                 {
-                                    // Only this path sets SelectedBeneficiary, using the first
-                                    // beneficiary with a card. The "tpCard" key below opens
-                                    // TPCardView without setting it.
+                                    // SelectedBeneficiary is the first beneficiary with a card,
+                                    // as with the "tpCard" key below.
                                     Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiatiesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
                                     targetPage = new NavigationPage(new TPCardView());
                                 }
@@ -735,6 +734,7 @@ namespace IxraTia.Sante.ViewModels
                                 }
                                 else if (tpCardNumber == 1)
                                 {
+                                    Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiatiesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
                                     targetPage = new NavigationPage(new TPCardView());
                                 }
                                 else
@@ -826,15 +826,15 @@ namespace IxraTia.Sante.ViewModels
 
                     case "useful":
                         // When the main page is a plain NavigationPage, the view is pushed through
-                        // the injected navigation. Otherwise the main page is treated as a
-                        // MasterDetailPage.
+                        // the injected navigation, unless it is already showing. Otherwise the main
+                        // page is treated as a MasterDetailPage.
                         if (Application.Current.MainPage is NavigationPage && !((Application.Current.MainPage as NavigationPage)?.CurrentPage is UsefulLinksAndNumbersView))
                         {
                             await this._navigation.PushAsync(new UsefulLinksAndNumbersView());
                         }
                         else
                         {
-                            if (((Application.Current.MainPage as MasterDetailPage).Detail as NavigationPage)?.CurrentPage is UsefulLinksAndNumbersView)
+                            if (Application.Current.MainPage is NavigationPage || ((Application.Current.MainPage as MasterDetailPage).Detail as NavigationPage)?.CurrentPage is UsefulLinksAndNumbersView)
                             {
                                 // nothing
                             }
@@ -853,7 +853,7 @@ namespace IxraTia.Sante.ViewModels
                         }
                         else
                         {
-                            if (((Application.Current.MainPage as MasterDetailPage).Detail as NavigationPage)?.CurrentPage is EmergencyView)
+                            if (Application.Current.MainPage is NavigationPage || ((Application.Current.MainPage as MasterDetailPage).Detail as NavigationPage)?.CurrentPage is EmergencyView)
                             {
                                 // nothing
                             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -41,7 +42,7 @@ namespace IxraTia.Sante.ViewModels
                     // Takes the main member's card with the lowest CertificateYear across all
                     // memberships.
                     var currentCertificat = (Constants.User.Memberships
-                            .SelectMany(x => x.BeneficiatiesList?.Beneficiaries)
+                            .SelectMany(x => x.BeneficiatiesList?.Beneficiaries ?? new List<DTOs.Beneficiary>())
                             .Where(x => x.InternalId == idInterneAdherentPrincipal)
                             .Where(x => x.CarteTPList?.CarteTPs != null)
                             .SelectMany(x => x.CarteTPList?.CarteTPs))?
@@ -59,7 +60,7 @@ namespace IxraTia.Sante.ViewModels
                     {
                         if(!string.IsNullOrEmpty(currentCertificat.CertificateId))
                         {
-                            var byteArray = await _dataTransferHandlerService.GetCourrierCarteTPAsync(currentCertificat.CertificateId).ConfigureAwait(false);
+                            var byteArray = await _dataTransferHandlerService.GetCourrierCarteTPAsync(currentCertificat.CertificateId);
 
                             if (byteArray != null)
                             {
@@ -68,6 +69,9 @@ namespace IxraTia.Sante.ViewModels
                                 File.WriteAllBytes(_filePath, byteArray);
                                 // Combining with an absolute _filePath returns _filePath itself.
                                 Preferences.Set("currentCertificatPath", Path.Combine(FileSystem.AppDataDirectory, _filePath));
+                                _fileInfo.Refresh();
+                                LastUpdate = Resources["LblLastUpdate"] + " " + _fileInfo.CreationTime.ToString(@"dd/MM/yy à HH\hmm");
+                                FileStream = _filePath;
                             }
                             else
                             {
@@ -117,11 +121,11 @@ namespace IxraTia.Sante.ViewModels
 
 		public override async Task DoOnValidateCommand(object param)
 		{
+            if (IsBusy)
+                return;
+
 			try
 			{
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 // Polls every 250 ms until the shared loading flag clears, so sharing waits for

@@ -64,9 +64,10 @@ namespace IxraTia.Sante.ViewModels
         /// </summary>
         private async Task DoOnSelectedItemCommand(object param)
         {
+            if (IsBusy) { return; }
+
             try
             {
-                if (IsBusy) { return; }
                 IsBusy = true;
                 // The parameter is not used; the same screen opens whatever detail was picked.
                 await _navigation.PushAsync(new UsefulLinksAndNumbersView(true));

@@ -93,12 +93,13 @@ namespace IxraTia.Sante.ViewModels
 
         private async Task DoOnSelectedItemCommand(object param)
         {
+            // The busy flag drops a second tap that arrives while the first push is still in
+            // progress, so one detail page opens per tap. It is reset in finally, so a failed
+            // push does not lock the list.
+            if (IsBusy) return;
+
             try
             {
-                // The busy flag drops a second tap that arrives while the first push is still in
-                // progress, so one detail page opens per tap. It is reset in finally, so a failed
-                // push does not lock the list.
-                if (IsBusy) return;
                 IsBusy = true;
 
                 // A param that is not an EmergencyWrapper becomes null here and is handed to the

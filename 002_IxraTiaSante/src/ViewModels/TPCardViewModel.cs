@@ -462,8 +462,8 @@ namespace IxraTia.Sante.ViewModels
         public ICommand OnSelectedYearCommand => _onSelectedYearCommand ?? (_onSelectedYearCommand = new Command(async x => await DoOnSelectedYearCommand(x)));
 
         /// <summary>
-        /// param is compared by reference with the literal "first". Any other value, including
-        /// null, selects the second year.
+        /// param "first" selects the first year. Any other value, including null, selects the
+        /// second year.
         /// </summary>
         private async Task DoOnSelectedYearCommand(object param)
         {
@@ -475,9 +475,9 @@ namespace IxraTia.Sante.ViewModels
                 if (IsLoaded) return;
                 IsLoaded = true;
 
-                ImageFirstYear = param == "first" ? ImageSource.FromFile("radioyearselected.png") : ImageSource.FromFile("radioyear.png");
-                ImageSecondYear = param == "first" ? ImageSource.FromFile("radioyear.png") : ImageSource.FromFile("radioyearselected.png");
-                _selectedYear = param == "first" ? FirstYear : SecondYear;
+                ImageFirstYear = param as string == "first" ? ImageSource.FromFile("radioyearselected.png") : ImageSource.FromFile("radioyear.png");
+                ImageSecondYear = param as string == "first" ? ImageSource.FromFile("radioyear.png") : ImageSource.FromFile("radioyearselected.png");
+                _selectedYear = param as string == "first" ? FirstYear : SecondYear;
 
                 if (await RefreshCarousel() is false)
                 {

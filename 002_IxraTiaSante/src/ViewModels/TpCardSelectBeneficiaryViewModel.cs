@@ -92,9 +92,8 @@ namespace IxraTia.Sante.ViewModels
                     Beneficiaries = new ObservableCollection<string>();
                 }
 
-                // Preselects the member; if the member has no card, First throws, and the
-                // exception is only logged.
-                SelectedBeneficiary = Beneficiaries.First(x => x == Member.Person.FullName);
+                // Preselects the member; if the member has no card, nothing is preselected.
+                SelectedBeneficiary = Beneficiaries.FirstOrDefault(x => x == Member.Person.FullName);
 			}
 			catch (Exception ex)
 			{

@@ -164,7 +164,8 @@ namespace IxraTia.Sante.ViewModels
                     // and fails on the next line, landing in the catch.
                     UsefulLinkWrapper linkWrapper = param as UsefulLinkWrapper;
 
-                    string url = "http://" + linkWrapper.Link.Replace("http://", "");
+                    // A secure address is opened as it is; any other gets the plain scheme.
+                    string url = linkWrapper.Link.StartsWith("https://") ? linkWrapper.Link : "http://" + linkWrapper.Link.Replace("http://", "");
 
                     var options = new BrowserLaunchOptions { LaunchMode = BrowserLaunchMode.SystemPreferred, TitleMode = BrowserTitleMode.Hide, PreferredToolbarColor = Color.White, PreferredControlColor = Color.FromHex("#333333") };
 

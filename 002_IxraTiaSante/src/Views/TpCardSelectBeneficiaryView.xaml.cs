@@ -22,7 +22,7 @@ namespace IxraTia.Sante.Views
             // The view model receives Navigation so its commands can push or pop pages.
             _vm = new TpCardSelectBeneficiaryViewModel(Navigation);
 
-            this.BindingContext = new TpCardSelectBeneficiaryViewModel(Navigation);
+            this.BindingContext = _vm;
         }
 
         protected override bool OnBackButtonPressed()

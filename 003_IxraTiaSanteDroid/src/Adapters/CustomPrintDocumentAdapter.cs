@@ -50,9 +50,11 @@ namespace IxraTia.Sante.Droid.Adapters
             }
             catch (FileNotFoundException e)
             {
+                callback.OnWriteFailed(e.Message);
             }
             catch (System.Exception e)
             {
+                callback.OnWriteFailed(e.Message);
             }
             finally
             {

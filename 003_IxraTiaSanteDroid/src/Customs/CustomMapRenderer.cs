@@ -42,14 +42,16 @@ namespace IxraTia.Sante.Droid.Customs
                 // are ignored.
                 if (sender == "Pins")
                 {
-                    // Clears every native marker, then rebuilds them from Constants.Pins. An empty
-                    // or null list leaves the map empty.
+                    // Clears every native marker and their record, then rebuilds them from
+                    // Constants.Pins (CreateMarker adds each marker). An empty or null list leaves
+                    // the map empty.
                     NativeMap.Clear();
+                    _markerOptionsPinDictionary.Clear();
                     if (Constants.Pins?.Any() == true)
                     {
                         foreach (var pin in Constants.Pins)
                         {
-                            NativeMap.AddMarker(CreateMarker(pin));
+                            CreateMarker(pin);
                         }
                     }
                 }
@@ -93,6 +95,7 @@ namespace IxraTia.Sante.Droid.Customs
 
             if (e.OldElement != null)
             {
+                NativeMap.MarkerClick -= NativeMap_MarkerClick;
                 NativeMap.InfoWindowClick -= OnInfoWindowClick;
             }
 

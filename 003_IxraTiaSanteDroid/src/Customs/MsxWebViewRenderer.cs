@@ -81,9 +81,9 @@ namespace IxraTia.Sante.Droid.Customs
                         var tempFile = new Java.IO.File(filePath);
                         ContentValues contentDetails = new();
                         contentDetails.Put(MediaStore.MediaColumns.Title, filename);
-                        contentDetails.Put(MediaStore.MediaColumns.MimeType, MimeTypeMap.Singleton.GetMimeTypeFromExtension(tempFile.Name.Split('.')[1].ToLower()));
+                        contentDetails.Put(MediaStore.MediaColumns.MimeType, MimeTypeMap.Singleton.GetMimeTypeFromExtension(System.IO.Path.GetExtension(tempFile.Name).TrimStart('.').ToLower()));
                         contentDetails.Put(MediaStore.MediaColumns.Size, tempFile.Length());
-                        contentDetails.Put(MediaStore.MediaColumns.DisplayName, filename.Split('.')[0]);
+                        contentDetails.Put(MediaStore.MediaColumns.DisplayName, System.IO.Path.GetFileNameWithoutExtension(filename));
 
                         var resolver = context.ContentResolver;
                         var uri = resolver.Insert(MediaStore.Downloads.ExternalContentUri, contentDetails);
@@ -261,26 +261,38 @@ namespace IxraTia.Sante.Droid.Customs
                             {
                                 mUploadMessage = filePathCallback;
 
-                                File file = new File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures), "QUALAREL");
-
-                                if (!file.Exists())
+                                try
                                 {
-                                    file.Mkdir();
+                                    File file = new File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures), "QUALAREL");
+
+                                    if (!file.Exists())
+                                    {
+                                        file.Mkdir();
+                                    }
+
+                                    File photoFile = File.CreateTempFile(DateTime.Now.ToString("yyyyMMddHHmmss"), ".jpg", file);
+
+                                    var photoUri = FileProvider.GetUriForFile(activity, activity.PackageName + ".fileprovider", photoFile);
+
+                                    _currentPhotoPath = photoUri;
+
+                                    Intent takePictureIntent = new Intent(MediaStore.ActionImageCapture);
+
+                                    takePictureIntent.PutExtra(MediaStore.ExtraOutput, photoUri);
+
+                                    takePictureIntent.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
+
+                                    ((MainActivity)activity).StartActivity(takePictureIntent, 1, OnActivityResult);
                                 }
+                                catch (Exception)
+                                {
+                                    // The photo file could not be made (the pictures folder may not
+                                    // be writable): the page gets no file.
+                                    mUploadMessage.OnReceiveValue(null);
+                                    mUploadMessage = null;
 
-                                File photoFile = File.CreateTempFile(DateTime.Now.ToString("yyyyMMddHHmmss"), ".jpg", file);
-
-                                var photoUri = FileProvider.GetUriForFile(activity, activity.PackageName + ".fileprovider", photoFile);
-
-                                _currentPhotoPath = photoUri;
-
-                                Intent takePictureIntent = new Intent(MediaStore.ActionImageCapture);
-
-                                takePictureIntent.PutExtra(MediaStore.ExtraOutput, photoUri);
-
-                                takePictureIntent.AddFlags(ActivityFlags.GrantReadUriPermission | ActivityFlags.GrantWriteUriPermission);
-
-                                ((MainActivity)activity).StartActivity(takePictureIntent, 1, OnActivityResult);
+                                    Toast.MakeText(Application.Context, Preferences.Get("language", string.Empty) == "FRA" ? "Une erreur s'est produite lors du chargement" : "An error occurred while uploading", ToastLength.Long).Show();
+                                }
                             }
                             else if (args.Which == 1)
                             {
@@ -310,7 +322,8 @@ namespace IxraTia.Sante.Droid.Customs
                                 mUploadMessage = null;
                             }
                         });
-                        dialog.Show();
+                        // Closed with back or a tap outside: the page gets no file, as with Cancel.
+                        dialog.Show().CancelEvent += delegate { filePathCallback.OnReceiveValue(null); };
                     }
 
                     return true;
@@ -363,7 +376,8 @@ namespace IxraTia.Sante.Droid.Customs
                     _originalClient?.OnPageFinished(view, url);
             }
 
-            /// <summary>Specific to our app. Append on the previously saved tokens to the current session to prevent to relogin</summary>
+            /// <summary>Specific to our app. Append on the previously saved tokens to the current session to prevent to relogin,
+            /// on the secure mailbox's own pages only</summary>
             /// <param name="view">The view.</param>
             /// <param name="url">The URL.</param>
             /// <param name="favicon">The favicon.</param>
@@ -373,9 +387,13 @@ namespace IxraTia.Sante.Droid.Customs
                 {
                     var extraData = new JsValue();
 
-                    var jsGetValues = "sessionStorage.setItem('access_token', '" + Preferences.Get("access_token", string.Empty).Replace("\\", "\\\\").Replace("'", "\\'") + "');" +
-                                      "sessionStorage.setItem('id_token', '" + Preferences.Get("id_token", string.Empty).Replace("\\", "\\\\").Replace("'", "\\'") + "')";
-                    view.EvaluateJavascript(jsGetValues, null);
+                    if (new Uri(url).GetLeftPart(UriPartial.Authority) == new Uri(IxraTia.Sante.Commons.Settings.MSX).GetLeftPart(UriPartial.Authority))
+                    {
+                        var authService = Xamarin.Forms.DependencyService.Get<IxraTia.Sante.Services.Interfaces.IAuthService>();
+                        var jsGetValues = "sessionStorage.setItem('access_token', '" + authService.AccessToken.Replace("\\", "\\\\").Replace("'", "\\'") + "');" +
+                                          "sessionStorage.setItem('id_token', '" + authService.IdToken.Replace("\\", "\\\\").Replace("'", "\\'") + "')";
+                        view.EvaluateJavascript(jsGetValues, null);
+                    }
                 }
                 catch (Exception) { }
 

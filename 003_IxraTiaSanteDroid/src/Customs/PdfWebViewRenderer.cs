@@ -23,7 +23,7 @@ namespace IxraTia.Sante.Droid.Customs
 
             // Loads only when Url names an existing file. Otherwise the WebView keeps whatever the
             // base renderer set.
-            if (System.IO.File.Exists(pdfWebView.Url) && e.NewElement != null)
+            if (e.NewElement != null && System.IO.File.Exists(pdfWebView.Url))
             {
                 Control.Settings.AllowFileAccess = true;
                 Control.Settings.AllowFileAccessFromFileURLs = true;

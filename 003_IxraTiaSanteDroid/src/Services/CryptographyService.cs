@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using IxraTia.Sante.Droid.Services;
@@ -13,6 +14,8 @@ namespace IxraTia.Sante.Droid.Services
 {
     public class CryptographyService : IxraTia.Sante.Services.Interfaces.ICryptographyService
     {
+        private const int SaltSize = 16;
+
         /// <summary>
         /// The encrypt.
         /// </summary>
@@ -29,7 +32,12 @@ namespace IxraTia.Sante.Droid.Services
         {
             try
             {
-                RijndaelManaged algorithm = GetAlgorithm(key);
+                // A new random salt for each value, kept in front of the result, so the key and IV
+                // differ each time, even for the same value and password.
+                byte[] salt = new byte[SaltSize];
+                using (var random = RandomNumberGenerator.Create())
+                    random.GetBytes(salt);
+                RijndaelManaged algorithm = GetAlgorithm(key, salt);
                 if (string.IsNullOrEmpty(stringToEncrypt))
                 {
                     return "";
@@ -42,7 +50,7 @@ namespace IxraTia.Sante.Droid.Services
                     encryptedBytes = InMemoryCrypt(bytes, encryptor);
                 }
 
-                return Convert.ToBase64String(encryptedBytes);
+                return Convert.ToBase64String(salt.Concat(encryptedBytes).ToArray());
             }
             catch (Exception ex)
             {
@@ -69,17 +77,17 @@ namespace IxraTia.Sante.Droid.Services
         {
             try
             {
-                RijndaelManaged algorithm = GetAlgorithm(key);
                 if (string.IsNullOrEmpty(stringToDecrypt))
                 {
                     return "";
                 }
 
+                byte[] bytesEncrypted = Convert.FromBase64String(stringToDecrypt);
+                RijndaelManaged algorithm = GetAlgorithm(key, bytesEncrypted.Take(SaltSize).ToArray());
                 byte[] decryptedBytes;
                 using (ICryptoTransform decryptor = algorithm.CreateDecryptor(algorithm.Key, algorithm.IV))
                 {
-                    byte[] bytesEncrypted = Convert.FromBase64String(stringToDecrypt);
-                    decryptedBytes = InMemoryCrypt(bytesEncrypted, decryptor);
+                    decryptedBytes = InMemoryCrypt(bytesEncrypted.Skip(SaltSize).ToArray(), decryptor);
                 }
 
                 return Encoding.UTF8.GetString(decryptedBytes);
@@ -122,12 +130,14 @@ namespace IxraTia.Sante.Droid.Services
         /// <param name="encryptionPassword">
         /// The encryption password.
         /// </param>
+        /// <param name="salt">
+        /// The salt stored in front of the encrypted value.
+        /// </param>
         /// <returns>
         /// The <see cref="RijndaelManaged"/>.
         /// </returns>
-        private RijndaelManaged GetAlgorithm(string encryptionPassword)
+        private RijndaelManaged GetAlgorithm(string encryptionPassword, byte[] salt)
         {
-            byte[] salt = Encoding.ASCII.GetBytes(encryptionPassword);
             Rfc2898DeriveBytes bytes = new Rfc2898DeriveBytes(encryptionPassword,
                                                            salt);
             RijndaelManaged algorithm = new RijndaelManaged();

@@ -36,7 +36,7 @@ namespace IxraTia.Sante.Droid.Services
                 int sizeImage = newBitmap.AllocationByteCount;
                 if (newBitmap.AllocationByteCount > Settings.ImageMaxSize)
                 {
-                    while (sizeImage > Settings.ImageMaxSize)
+                    while (sizeImage > Settings.ImageMaxSize && quality > 0)
                     {
                         quality = quality - 2;
                         using (var stream = new System.IO.MemoryStream())
@@ -56,6 +56,8 @@ namespace IxraTia.Sante.Droid.Services
                     }
                 }
 
+                bitmap.Recycle();
+                newBitmap.Recycle();
                 return newData;
             }
             catch (Exception ex)

@@ -105,8 +105,7 @@ namespace IxraTia.Sante.Droid.Services
                     netLanguage = "de-CH"; // equivalent to German (Switzerland) for this app
                     break;
                 default:
-                    netLanguage = CultureInfo.CurrentCulture.Name;
-                    break;
+                    break; // the language code alone
             }
             return netLanguage;
         }

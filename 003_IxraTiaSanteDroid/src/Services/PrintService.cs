@@ -34,7 +34,7 @@ namespace IxraTia.Sante.Droid.Services
             }
 
             string filePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), fileName);
-            using (var outStream = File.OpenWrite(filePath))
+            using (var outStream = File.Create(filePath))
             {
                 inputStream.CopyTo(outStream);
             }

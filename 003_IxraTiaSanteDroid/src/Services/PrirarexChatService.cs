@@ -6,6 +6,7 @@ using Android.Views;
 using Android.Widget;
 using Com.Prirarex.Innsochat;
 using IxraTia.Sante.Commons;
+using IxraTia.Sante.Services.Interfaces;
 using Plugin.CurrentActivity;
 using PageUpX.Core.Log;
 using Xamarin.Forms;
@@ -29,6 +30,8 @@ namespace IxraTia.Sante.Droid.Services
             }
             catch (Exception e)
             {
+                Constants.Exception = e;
+                DependencyService.Get<ILoggerService>().Error(null, e);
             }
         }
         
@@ -46,6 +49,8 @@ namespace IxraTia.Sante.Droid.Services
             }
             catch (Exception e)
             {
+                Constants.Exception = e;
+                DependencyService.Get<ILoggerService>().Error(null, e);
             }
         }
     }

@@ -44,10 +44,10 @@ namespace StandIn.Phone
             });
         }
 
-        /// <summary>A dialog with a list of items (an Android AlertDialog); the back key closes it with no answer.</summary>
-        public void ShowItems(string[] items, Action<int> click)
+        /// <summary>A dialog with a list of items (an Android AlertDialog); the back key cancels it.</summary>
+        public void ShowItems(string[] items, Action<int> click, Action cancel)
         {
-            var dialog = new Dialog { Cancel = () => { } };
+            var dialog = new Dialog { Cancel = cancel };
             for (var i = 0; i < items.Length; i++)
             {
                 var which = i;

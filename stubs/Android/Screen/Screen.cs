@@ -321,7 +321,7 @@ namespace StandIn.Phone
         }
 
         /// <summary>Shows a dialog with a list of items (Android's AlertDialog); a tap on one closes it and tells which.</summary>
-        internal void ShowItems(string[] items, Action<int> click) => _dialogs.ShowItems(items, click);
+        internal void ShowItems(string[] items, Action<int> click, Action cancel) => _dialogs.ShowItems(items, click, cancel);
 
         private void OnShowing(string app, string text)
         {

@@ -411,7 +411,7 @@ namespace IxraTia.Sante.Services.DataTransferService
 
             // The header is added only when a non-empty token is stored. Otherwise the request
             // goes out with no iPaaSToken header at all.
-            if (!string.IsNullOrEmpty(Preferences.Get("ipaas_token", string.Empty))) request.Headers.Add("iPaaSToken", Preferences.Get("ipaas_token", string.Empty) ?? "");
+            if (!string.IsNullOrEmpty(_authService.IpaasToken)) request.Headers.Add("iPaaSToken", _authService.IpaasToken ?? "");
             // This is plain string concatenation with no separator added. For example, an ApiUrl
             // ending in "/" plus the route "members/1" gives ".../members/1". The route must match
             // how ApiUrl ends.
@@ -457,9 +457,9 @@ namespace IxraTia.Sante.Services.DataTransferService
 
             request.Method = ConvertDataSyncHttpMethodToHttpClientMethod(httpMethod);
 
-            if (!string.IsNullOrEmpty(Preferences.Get("access_token", string.Empty)))
+            if (!string.IsNullOrEmpty(_authService.AccessToken))
             {
-                request.Headers.Add("Authorization", "Bearer " + Preferences.Get("access_token", string.Empty));
+                request.Headers.Add("Authorization", "Bearer " + _authService.AccessToken);
 
             }
 

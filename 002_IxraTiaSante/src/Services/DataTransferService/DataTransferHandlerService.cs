@@ -509,7 +509,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                                 Constants.NetworkPartners = new System.Collections.ObjectModel.ObservableCollection<HealthPartner>(networkPartners);
                         }
 
-                        if (getGeolocalizationResult.Data.Networks != null && getGeolocalizationResult.Data.OutNetworks != null && getGeolocalizationResult.Data.OutNetworks.Any() && getGeolocalizationResult.Data.OutNetworks.Any(x => x != null && x.Partners != null && x.Partners.Any()))
+                        if (getGeolocalizationResult.Data.OutNetworks != null && getGeolocalizationResult.Data.OutNetworks.Any() && getGeolocalizationResult.Data.OutNetworks.Any(x => x != null && x.Partners != null && x.Partners.Any()))
                         {
 
                             List<HealthPartner> networkPartners = new List<HealthPartner>();

@@ -1,4 +1,5 @@
 using IxraTia.Sante.Commons;
+using IxraTia.Sante.Extensions;
 using IxraTia.Sante.Repositories;
 using IxraTia.Sante.ViewModels.Wrappers;
 using System;
@@ -59,7 +60,7 @@ namespace IxraTia.Sante.ViewModels.FAQ
                     // Each related id must have a question, that question's section, and an
                     // answer; First throws if any is missing and the whole related list is dropped
                     // through the catch.
-                    associatedQuestions.Where(x => x.FirstQuestionId == Question.Id).ToList().ForEach(x => liste.Add(new QuestionWrapper(sections.First(section => section.Id == questions.First(question => question.Id == x.SecondQuestionId).SectionId).Text, x.SecondQuestionId, questions.First(question => question.Id == x.SecondQuestionId).Text, answers.First(answer => answer.QuestionId == x.SecondQuestionId).Text, answers.First(answer => answer.QuestionId == x.SecondQuestionId).Link)));
+                    associatedQuestions.Where(x => x.FirstQuestionId == Question.Id).DistinctBy(x => x.SecondQuestionId).ToList().ForEach(x => liste.Add(new QuestionWrapper(sections.First(section => section.Id == questions.First(question => question.Id == x.SecondQuestionId).SectionId).Text, x.SecondQuestionId, questions.First(question => question.Id == x.SecondQuestionId).Text, answers.First(answer => answer.QuestionId == x.SecondQuestionId).Text, answers.First(answer => answer.QuestionId == x.SecondQuestionId).Link)));
                     // Related questions are grouped by section name, not by question text.
                     Question.AssociatedQuestions = new ObservableCollection<QuestionWrapper>(liste.OrderBy(x => x.Section));
                     IsAssociatedQuestionVisible = true;

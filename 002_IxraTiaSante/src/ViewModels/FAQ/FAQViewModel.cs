@@ -146,9 +146,10 @@ namespace IxraTia.Sante.ViewModels.FAQ
             // A fresh instance is created here, not Tabs[0].View, so the first display loads its
             // own copy.
             View = new CommonQuestionsView();
+            IsSectionNavigation = false;
 
-            // Running this from SetDynamicLabels replaces the constructor's handler. After a
-            // language change, View is not reset.
+            // Running this from SetDynamicLabels replaces the constructor's handler. A language
+            // change shows the common questions again, under the first tab it opens.
             MessagingCenter.Unsubscribe<object, string>(this, "ChangeLanguage");
             MessagingCenter.Subscribe<object, string>(this, "ChangeLanguage", (sender, message) =>
             {
@@ -162,6 +163,8 @@ namespace IxraTia.Sante.ViewModels.FAQ
                     new TabModel(){Title = Resources["LblAskQuestion"], IsOpenned = false},
                     new TabModel(){Title = Resources["LblSections"], IsOpenned = false}
                 };
+                View = new CommonQuestionsView();
+                IsSectionNavigation = false;
             });
         }
 

@@ -273,13 +273,13 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnSelectedSpecialtiesCommand => _onSelectedSpecialtiesCommand ?? (_onSelectedSpecialtiesCommand = new Command(async x => { await DoOnSelectedSpecialtiesCommand(x); }));
         private async Task DoOnSelectedSpecialtiesCommand(object param)
         {
+            // Each command ignores taps while another command is busy, so only one search or
+            // navigation runs at a time.
+            if (IsBusy)
+                return;
+
             try
             {
-                // Each command ignores taps while another command is busy, so only one search or
-                // navigation runs at a time.
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 IsSpecialitiesVisible = false;
@@ -327,7 +327,7 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
 
                     case "auxiliaries":
                         Constants.PraticianCode = "AUXI";
-                        _speciality = Resources["LblHearingAid"];
+                        _speciality = Resources["LblAuxiliaries"];
                         break;
 
                     case "laboratory":
@@ -384,11 +384,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnFilterCommand => _onFilterCommand ?? (_onFilterCommand = new Command(async x => { await DoOnFilterCommand(x); }));
         private async Task DoOnFilterCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
                 IsSpecialitiesVisible = true;
                 IsListVisible = false;
@@ -407,11 +407,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnRelocalizeCommand => _onRelocalizeCommand ?? (_onRelocalizeCommand = new Command(async x => { await DoOnRelocalizeCommand(x); }));
         private async Task DoOnRelocalizeCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
                 IsListVisible = false;
 
@@ -419,8 +419,9 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
                 {
                     _gpsAvailable = true;
                     // The location request waits for up to 30 seconds. A timeout or failure lands
-                    // in the catch block, and the finally block then reports that no position was
-                    // found.
+                    // in the catch block with no position, and the finally block then reports that
+                    // no position was found.
+                    _position = null;
                     _position = await CrossGeolocator.Current.GetPositionAsync(TimeSpan.FromSeconds(30));
                 }
                 else
@@ -459,11 +460,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnListCommand => _onListCommand ?? (_onListCommand = new Command(async x => { await DoOnListCommand(x); }));
         private async Task DoOnListCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 // With no partners loaded, the list toggle only shows a message and the map stays
@@ -487,11 +488,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnPartnerCommand => _onPartnerCommand ?? (_onPartnerCommand = new Command(async x => { await DoOnPartnerCommand(x); }));
         private async Task DoOnPartnerCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 // The out-of-network options can only be opened when the last search returned
@@ -513,10 +514,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnShowPartnerCommand => _onShowPartnerCommand ?? (_onShowPartnerCommand = new Command(async x => { await DoOnShowPartnerCommand(x); }));
         private async Task DoOnShowPartnerCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
                 IsBusy = true;
 
                 // The checkbox state is flipped first, and both the pins and the list are then
@@ -547,11 +549,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnAddressChangeCommand => _onAddressChangeCommand ?? (_onAddressChangeCommand = new Command(async x => { await DoOnAddressChangeCommand(x); }));
         private async Task DoOnAddressChangeCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 var liste = new List<Plugin.Geolocator.Abstractions.Address>();
@@ -593,11 +595,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnSelectedAddressCommand => _onSelectedAddressCommand ?? (_onSelectedAddressCommand = new Command(async x => { await DoOnSelectedAddressCommand(x); }));
         private async Task DoOnSelectedAddressCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
                 IsListVisible = false;
                 
@@ -613,7 +615,7 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
             }
             catch (Exception e)
             {
-                _loggerService.Error(null, e, "DoOnSelectedAddressCommand");
+                await SetExceptionAndShowMessage(e);
             }
             finally
             {
@@ -625,11 +627,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnMapRelocalizeCommand => _onMapRelocalizeCommand ?? (_onMapRelocalizeCommand = new Command(async x => { await DoOnMapRelocalizeCommand(x); }));
         private async Task DoOnMapRelocalizeCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 var partner = param as GeolocalizationWrapper;
@@ -654,11 +656,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnMoreDetailsCommand => _onMoreDetailsCommand ?? (_onMoreDetailsCommand = new Command(async x => { await DoOnMoreDetailsCommand(x); }));
         private async Task DoOnMoreDetailsCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 // The partner is handed to the details page through the shared Constants.Partner.
                 // IsBusy is not set here, so the navigation command is not blocked.
                 Constants.Partner = param as GeolocalizationWrapper;
@@ -679,11 +681,11 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
         public ICommand OnDriveCommand => _onDriveCommand ?? (_onDriveCommand = new Command(async x => { await DoOnDriveCommand(x); }));
         private async Task DoOnDriveCommand(object param)
         {
+            if (IsBusy)
+                return;
+
             try
             {
-                if (IsBusy)
-                    return;
-
                 IsBusy = true;
 
                 // Navigation is requested with no partner, which leaves the map view to use its
@@ -771,7 +773,13 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
                                 return;
 
                             default:
-                                Permissions.RequestAsync<Permissions.LocationWhenInUse>();
+                                // Not asked yet, or restricted: asked once, and any answer but
+                                // granted ends as a refusal.
+                                if (await Permissions.RequestAsync<Permissions.LocationWhenInUse>() != PermissionStatus.Granted)
+                                {
+                                    await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgLocalizationDisabled"], Resources["TitlePopupInfo"]));
+                                    return;
+                                }
                                 await Task.Delay(1000);
                                 break;
                         }
@@ -894,13 +902,13 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
             // shared state. Here they are read back, and the flag it returned only says whether
             // anything was found.
             if (Constants.NetworkPartners?.Any(x => x.Localisation != null && !string.IsNullOrEmpty(x.Localisation.Latitude) && !string.IsNullOrEmpty(x.Localisation.Longitude)) == true)
-                _allPartners.AddRange(Constants.NetworkPartners.Where(x => x.Localisation != null)
+                _allPartners.AddRange(Constants.NetworkPartners.Where(x => x.Localisation != null && !string.IsNullOrEmpty(x.Localisation.Latitude) && !string.IsNullOrEmpty(x.Localisation.Longitude))
                     .Select(x => new GeolocalizationWrapper(x, double.Parse(x.Localisation.Latitude, System.Globalization.CultureInfo.InvariantCulture),
                     double.Parse(x.Localisation.Longitude, System.Globalization.CultureInfo.InvariantCulture), x.FullName, _speciality + " " + x.NetworkName, x.Localisation.FullAddress, true, x.Details == "1")));
 
             if (Constants.OutNetworkPartners?.Any(x => x.Localisation != null && !string.IsNullOrEmpty(x.Localisation.Latitude) && !string.IsNullOrEmpty(x.Localisation.Longitude)) == true)
             {
-                _allPartners.AddRange(Constants.OutNetworkPartners.Where(x => x.Localisation != null)
+                _allPartners.AddRange(Constants.OutNetworkPartners.Where(x => x.Localisation != null && !string.IsNullOrEmpty(x.Localisation.Latitude) && !string.IsNullOrEmpty(x.Localisation.Longitude))
                     .Select(x => new GeolocalizationWrapper(x, double.Parse(x.Localisation.Latitude, System.Globalization.CultureInfo.InvariantCulture),
                     double.Parse(x.Localisation.Longitude, System.Globalization.CultureInfo.InvariantCulture), x.FullName, _speciality ?? "", x.Localisation.FullAddress, false, x.Details == "1")));
                 // The options button image switches to its active form only when out-of-network

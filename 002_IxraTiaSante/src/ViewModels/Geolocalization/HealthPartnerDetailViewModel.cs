@@ -82,9 +82,10 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
                     }
 
                     // Partner is read from Constants again, not from the result, so the detail
-                    // call is expected to update Constants.Partner. Labels are not rebuilt here;
-                    // only a language change rebuilds them.
+                    // call is expected to update Constants.Partner. Labels are rebuilt from the
+                    // fetched details.
                     Partner = Constants.Partner;
+                    SetDynamicLabels();
 
                 }
                 Email = Partner?.Partner?.Contact?.Mail;

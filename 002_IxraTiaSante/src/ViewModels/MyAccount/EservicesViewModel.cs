@@ -135,6 +135,12 @@ namespace IxraTia.Sante.ViewModels.MyAccount
 
                 if (Connectivity.NetworkAccess != NetworkAccess.Internet)
                 {
+                    // Nothing is sent, so the switch goes back to the stored indicator.
+                    if (param as string == "email")
+                        IsEmailNotification = !IsEmailNotification;
+                    else if (param as string == "statement")
+                        IsStatements = !IsStatements;
+
                     await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgInternetNotAvailable"]));
                     return;
                 }
@@ -150,7 +156,7 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                         // The stored indicator is updated before the session check, so a success
                         // is kept even when the session has expired.
                         if (result ?? false)
-                            Member.Person.EmailAlert.Indicateur = IsEmailNotification ? "O" : "N";
+                            (Member.Person.EmailAlert ??= new DTOs.EmailAlert()).Indicateur = IsEmailNotification ? "O" : "N";
 
                         if (Constants.IsExpiredSession)
                             return;
@@ -173,7 +179,7 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                         if (Constants.IsExpiredSession)
                             return;
                         else if (result != null && (bool)result)
-                            Member.Person.Dematerialisation.Indicateur = IsStatements ? "O" : "N";
+                            (Member.Person.Dematerialisation ??= new DTOs.Dematerialisation()).Indicateur = IsStatements ? "O" : "N";
 
                         if (result == null || !(bool)result)
                         {

@@ -1,6 +1,7 @@
 using IxraTia.Sante.Commons;
 using IxraTia.Sante.DTOs;
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -42,9 +43,9 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                 // after an exception.
                 MessagingCenter.Send("MyAccountIsBusy", "", true);
 
-                // Only the first entry is used; a null RIBs or list yields null, but an empty list
-                // throws and lands in the catch, so the bank block stays hidden.
-                Rib = Member.Person.RIBs?.RIBs?[0];
+                // Only the first entry is used; a null RIBs, a null list or an empty one yields
+                // null, so the bank block stays hidden.
+                Rib = Member.Person.RIBs?.RIBs?.FirstOrDefault();
                 IsBankVisible = Rib != null;
 
                 // Any variant other than the Sante app swaps the word "IBAN" for "SWIFT/BIC code"

@@ -242,10 +242,9 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                     return;
                 else if (result == null || !(bool)result)
                 {
-                    // When the error handler returns false, execution goes on and the success
-                    // popup is still shown.
-                    if (await ShowExceptionOrErrorMessage(Resources["MsgServiceDown"]))
-                        return;
+                    // A failed request ends at the error message, never at the success popup.
+                    await ShowExceptionOrErrorMessage(Resources["MsgServiceDown"]);
+                    return;
                 }
 
                 // The confirmation adds the login stored under "oauth_login", or nothing if none

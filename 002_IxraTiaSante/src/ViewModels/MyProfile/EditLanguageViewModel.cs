@@ -94,7 +94,7 @@ namespace IxraTia.Sante.ViewModels.MyProfile
             }
             catch (Exception e)
             {
-
+                await SetExceptionAndShowMessage(e);
             }
             finally
             {

@@ -150,10 +150,11 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
             {
                 if (IsBusy) return;
                 MessagingCenter.Send(nameof(Constants.Reimbursements) + nameof(IsBusy), "", true);
-                // Switching only happens when the target list would be non-empty; otherwise the
-                // current list is kept.
+                // Switching on only happens when there are third-party payments to add; otherwise
+                // the current list is kept. Switching off always leaves the other payments.
                 if (IsWithThird && _reimbursementList?.Any(x => x.IsThird) == true) Reimbursements = _reimbursementList;
-                else if (!IsWithThird && _reimbursementList?.Any(x => !x.IsThird) == true) Reimbursements = new ObservableCollection<ReimbursementGroupWrapper>(_reimbursementList.Where(x => !x.IsThird));
+                else if (!IsWithThird && _reimbursementList != null) Reimbursements = new ObservableCollection<ReimbursementGroupWrapper>(_reimbursementList.Where(x => !x.IsThird));
+                IsDoneReimbursementAvailable = Reimbursements?.Any() == true;
             }
             catch (Exception e)
             {

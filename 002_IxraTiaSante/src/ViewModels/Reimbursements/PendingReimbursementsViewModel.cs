@@ -27,7 +27,6 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
         private readonly ObservableCollection<ReimbursementGroupWrapper> _reimbursementList;
         private ICommand _onSelectedCommand;
         private ICommand _onSelectedBeneficiaryCommand;
-        private string _currencyId;
 
         public PendingReimbursementsViewModel(INavigation navigation) : base(navigation)
         {
@@ -131,9 +130,6 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                         .OrderByDescending(x => x.Date)
                         .ToList()
                         .ForEach(x => group.Add(new ReimbursementWrapper(x, group.ReimbursementCurrencyId)));
-                    // Remembered so the treatment chosen next carries the currency of the group
-                    // opened last.
-                    _currencyId = group.ReimbursementCurrencyId;
                 }
             }
             catch (Exception ex)
@@ -164,7 +160,8 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 MessagingCenter.Send("ReimbursementsIsBusy", "", true);
 
                 Constants.SelectedAct = param as ReimbursementWrapper;
-                Constants.SelectedAct.ReimbursementCurrencyId = _currencyId;
+                // The currency is that of the treatment's own claim.
+                Constants.SelectedAct.ReimbursementCurrencyId = Reimbursements.First(x => x.Contains(Constants.SelectedAct)).ReimbursementCurrencyId;
 
                 MessagingCenter.Send("Reimbursements", "Navigate", "details");
             }

@@ -38,16 +38,15 @@ namespace IxraTia.Sante.ViewModels.Wrappers
             // Without both coordinates, Position keeps its default value.
             if (partner.Localisation != null && !string.IsNullOrEmpty(partner.Localisation.Latitude) && !string.IsNullOrEmpty(partner.Localisation.Longitude))
             {
-                // Swaps the dot for a comma before parsing, so it parses only under a culture that
-                // uses a comma as decimal separator.
-                Position = new Xamarin.Forms.Maps.Position(double.Parse(partner.Localisation.Latitude.Replace(".", ",")), double.Parse(partner.Localisation.Longitude.Replace(".", ",")));
+                // The coordinates come with a dot as decimal separator, whatever the device's culture.
+                Position = new Xamarin.Forms.Maps.Position(double.Parse(partner.Localisation.Latitude, System.Globalization.CultureInfo.InvariantCulture), double.Parse(partner.Localisation.Longitude, System.Globalization.CultureInfo.InvariantCulture));
             }
 
             IsNetwork = isNetwork;
             IsDetailsAvailable = isDetailsAvailable;
             Label = partner.FullName;
-            // Reads Localisation without a null check, so a partner with no location throws here.
-            Address = (specialityAndNetwork + "\n" + partner.Localisation.FullAddress).Replace("\n", "<br/>");
+            // A partner with no location has no address line.
+            Address = (specialityAndNetwork + "\n" + partner.Localisation?.FullAddress).Replace("\n", "<br/>");
             Partner = partner;
             SpecialityAndNetwork = specialityAndNetwork;
 

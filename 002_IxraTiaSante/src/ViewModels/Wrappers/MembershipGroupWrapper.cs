@@ -33,14 +33,15 @@ namespace IxraTia.Sante.ViewModels.Wrappers
         {
             Title = membership.Product.Name + "\n" + membership.Contract.Name;
             Details = membership;
-            IsDetailsVisible = isDetailsVisible;
 
-            if (IsDetailsVisible)
+            if (isDetailsVisible)
             {
-                // Items are added after IsDetailsVisible was set, so the height computed there
-                // counted no items.
+                // Items are added before IsDetailsVisible is set, so the height computed there
+                // counts them.
                 beneficiaries.ToList().ForEach(x => Add(x));
             }
+
+            IsDetailsVisible = isDetailsVisible;
         }
 
         #endregion

@@ -10,7 +10,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
     public class TpCardWrapper
     {
         /// <summary>
-        /// Never assigned; the year argument of the constructor is ignored.
+        /// The year of the card, given to the constructor.
         /// </summary>
         public int Year;
         public TpCardWrapper(string card, bool isZoomAvailable, string  datamatrix, DateTime? updatedAt, int year)
@@ -21,6 +21,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
             IsZoomAvailable = isZoomAvailable;
             Datamatrix = ImageSource.FromStream(() => new MemoryStream(Convert.FromBase64String(datamatrix)));
             UpdatedAt = updatedAt;
+            Year = year;
         }
 
         public ImageSource Card { get; set; }

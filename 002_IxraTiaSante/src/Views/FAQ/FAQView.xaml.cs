@@ -47,7 +47,7 @@ namespace IxraTia.Sante.Views.FAQ
                 }
             }
 
-            if (this.Content.Content is QuestionDetailView)
+            if (this.Content.Content is SectionDetailView)
             {
                 //from section details
                 MessagingCenter.Send("FAQ", "Navigate", "section");

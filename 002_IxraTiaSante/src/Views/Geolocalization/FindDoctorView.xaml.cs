@@ -12,21 +12,16 @@ namespace IxraTia.Sante.Views.Geolocalization
 
         public FindDoctorView()
         {
-            try
-            {
-                InitializeComponent();
+            InitializeComponent();
 
-                NavigationPage.SetHasNavigationBar(this, false);
+            NavigationPage.SetHasNavigationBar(this, false);
 
-                _vm = new FindDoctorViewModel(Navigation);
-                
-                BindingContext = _vm;
-                // The view model gets the Map control from the XAML, so InitializeComponent must
-                // run first.
-                _vm.Map = Map;
+            _vm = new FindDoctorViewModel(Navigation);
 
-            }
-            catch (Exception) { }
+            BindingContext = _vm;
+            // The view model gets the Map control from the XAML, so InitializeComponent must
+            // run first.
+            _vm.Map = Map;
         }
 
         protected override bool OnBackButtonPressed()

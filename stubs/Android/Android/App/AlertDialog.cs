@@ -1,5 +1,5 @@
 // Stand-in for Android.App.AlertDialog and its Builder (Mono.Android): a dialog with a list of items, shown on
-// the stand-in phone's screen; tapping an item closes it and calls the click handler.
+// the stand-in phone's screen; tapping an item closes it and calls the click handler, the back key cancels it.
 using System;
 using Android.Content;
 
@@ -10,6 +10,8 @@ namespace Android.App
         private AlertDialog()
         {
         }
+
+        public event EventHandler CancelEvent;
 
         public class Builder : Java.Lang.Object
         {
@@ -30,7 +32,7 @@ namespace Android.App
             public AlertDialog Show()
             {
                 var dialog = new AlertDialog();
-                StandIn.Phone.Screen.Current.ShowItems(_items, which => _handler?.Invoke(dialog, new DialogClickEventArgs(which)));
+                StandIn.Phone.Screen.Current.ShowItems(_items, which => _handler?.Invoke(dialog, new DialogClickEventArgs(which)), () => dialog.CancelEvent?.Invoke(dialog, EventArgs.Empty));
                 return dialog;
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for Android.Print (Mono.Android): the print system. PrintManager.Print runs the app's document
 // adapter as Android's print spooler does (layout, then write into the job's file) and records the job: the
-// document goes to the phone's data folder under print/ and the phone shows the job.
+// document goes to the phone's data folder under print/ and the phone shows the job, or that its writing failed.
 using System.IO;
 using Android.OS;
 using Xamarin.Essentials;
@@ -28,7 +28,11 @@ namespace Android.Print
         {
             internal PageRange[] Pages { get; private set; }
 
+            internal string Error { get; private set; }
+
             public virtual void OnWriteFinished(PageRange[] pages) => Pages = pages;
+
+            public void OnWriteFailed(string error) => Error = error;
         }
     }
 
@@ -114,6 +118,8 @@ namespace Android.Print
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             var write = new PrintDocumentAdapter.WriteResultCallback();
             documentAdapter.OnWrite(new[] { PageRange.AllPages }, new ParcelFileDescriptor(file), cancel, write);
+            if (write.Error != null)
+                StandInDevice.Show("Print", printJobName + ": failed, " + write.Error);
             if (write.Pages == null)
                 return null;
             StandInDevice.Show("Print", printJobName + " (" + layout.Info.Name + "): " + new FileInfo(file).Length + " bytes printed");
