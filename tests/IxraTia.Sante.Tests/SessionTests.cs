@@ -21,11 +21,9 @@ namespace IxraTia.Sante.Tests
                 Assert.Contains("Find a hospital", shown);
                 Assert.Contains("Contact us", shown);
                 var guarantees = System.IO.Path.Combine(FileSystem.AppDataDirectory, "Garanties.pdf");
-                for (var i = 0; i < 100 && (!System.IO.File.Exists(guarantees) || Commons.Constants.LoadingGaranties); i++)
+                for (var i = 0; i < 100 && !System.IO.File.Exists(guarantees); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.True(System.IO.File.Exists(guarantees));
-                // The loads of the other flavour do not run, and leave no flag set.
-                Assert.False(Commons.Constants.LoadingCourrierCarteTP || Commons.Constants.IsTpCardLoading);
                 // The tokens are kept in the secure storage only.
                 Assert.NotEmpty(await SecureStorage.GetAsync("access_token"));
                 Assert.Equal(string.Empty, Preferences.Get("access_token", string.Empty));

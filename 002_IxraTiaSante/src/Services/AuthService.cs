@@ -178,9 +178,9 @@ public class AuthService : IAuthService
             try
             {
                 _logger.Info("Getting user info on endpoint : " + userInfoEndpoint);
-                using var httpClient = new HttpClient();
+                var httpClient = new HttpClient();
                 httpClient.SetBearerToken(accessToken);
-                using var response = await httpClient.GetAsync(userInfoEndpoint);
+                var response = await httpClient.GetAsync(userInfoEndpoint);
 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -243,8 +243,8 @@ public class AuthService : IAuthService
                     return false;
                 }
 
-                using var httpClient = new HttpClient();
-                using var response = await httpClient.GetAsync(LogoutUrl);
+                var httpClient = new HttpClient();
+                var response = await httpClient.GetAsync(LogoutUrl);
 
                 if (!response.IsSuccessStatusCode)
                 {
