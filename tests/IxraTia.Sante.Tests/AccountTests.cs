@@ -419,19 +419,9 @@ namespace IxraTia.Sante.Tests
         [Fact]
         public void AMemberWithoutAnEmailAlertRecordSeesItOffAndTurnsItOn()
         {
-            var id = "9" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var store = Store;
-            lock (store.Gate)
-            {
-                var member = store.Members.First(m => Data.Str(m["Id"]) == Bruno).DeepClone().AsObject();
-                member["Id"] = id;
-                member["Personne"]["CodeLangue"] = "ENG";
-                member["Personne"].AsObject().Remove("AlerteMail");
-                member["AdhesionsListe"]["Adhesion"][0]["AdhesionDetails"]["IdInterneAdherent"] = id;
-                store.Members.Add(member);
-                store.Accounts.Add(new StandIn.Server.Account { Id = Guid.NewGuid().ToString(), Email = id + "@example.com", Password = "secret1", MemberId = id });
-            }
-            using (var screen = OpenAccount(id + "@example.com", "secret1"))
+            var email = NewMember(member => member["Personne"].AsObject().Remove("AlerteMail"));
+            var id = email.Split('@')[0];
+            using (var screen = OpenAccount(email, "secret1"))
             {
                 Tap(screen, "] E-services");
                 Assert.True(screen.WaitFor("switch: off", Wait), screen.Render());

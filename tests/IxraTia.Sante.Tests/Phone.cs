@@ -49,6 +49,27 @@ namespace IxraTia.Sante.Tests
                 Directory.Delete(_phone, true);
         }
 
+        /// <summary>
+        /// A member of the test's own on the server: Bruno's membership (beneficiary DURAND BRUNO) in English,
+        /// changed as the test asks; gives the e-mail of its new account (password secret1).
+        /// </summary>
+        protected static string NewMember(Action<System.Text.Json.Nodes.JsonObject> change)
+        {
+            var store = Store;
+            var id = "9" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            lock (store.Gate)
+            {
+                var member = store.Members.First(m => StandIn.Server.Store.Str(m["Id"]) == "200318").DeepClone().AsObject();
+                member["Id"] = id;
+                member["Personne"]["CodeLangue"] = "ENG";
+                member["AdhesionsListe"]["Adhesion"][0]["AdhesionDetails"]["IdInterneAdherent"] = id;
+                change(member);
+                store.Members.Add(member);
+                store.Accounts.Add(new StandIn.Server.Account { Id = Guid.NewGuid().ToString(), Email = id + "@example.com", Password = "secret1", MemberId = id });
+            }
+            return id + "@example.com";
+        }
+
         protected static Screen Launch(string deviceCulture = "en-US")
         {
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo(deviceCulture);

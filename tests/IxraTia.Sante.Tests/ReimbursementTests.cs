@@ -22,29 +22,13 @@ namespace IxraTia.Sante.Tests
 
         private static string Guarantees => Path.Combine(FileSystem.AppDataDirectory, "Garanties.pdf");
 
-        /// <summary>
-        /// A member of the test's own on the server: Bruno's membership (beneficiary DURAND BRUNO) in English,
-        /// with these payments; gives the e-mail of its new account (password secret1).
-        /// </summary>
-        private static string NewMember(JsonObject[] payments, string police = null)
+        /// <summary>A member of the test's own with these payments (and this policy); gives the e-mail of its account.</summary>
+        private static string NewMember(JsonObject[] payments, string police = null) => NewMember(member =>
         {
-            var store = Store;
-            var id = "9" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            lock (store.Gate)
-            {
-                var member = store.Members.First(m => Store.Str(m["Id"]) == "200318").DeepClone().AsObject();
-                member["Id"] = id;
-                member["Personne"]["CodeLangue"] = "ENG";
-                var details = member["AdhesionsListe"]["Adhesion"][0]["AdhesionDetails"];
-                details["IdInterneAdherent"] = id;
-                if (police != null)
-                    details["Contrat"]["Police"] = police;
-                member["DecompteListe"] = new JsonObject { ["Decompte"] = new JsonArray(payments) };
-                store.Members.Add(member);
-                store.Accounts.Add(new Account { Id = Guid.NewGuid().ToString(), Email = id + "@example.com", Password = "secret1", MemberId = id });
-            }
-            return id + "@example.com";
-        }
+            if (police != null)
+                member["AdhesionsListe"]["Adhesion"][0]["AdhesionDetails"]["Contrat"]["Police"] = police;
+            member["DecompteListe"] = new JsonObject { ["Decompte"] = new JsonArray(payments) };
+        });
 
         private static JsonObject Payment(string state, string valueDate, string to, string currency, params JsonObject[] acts) => new JsonObject
         {
