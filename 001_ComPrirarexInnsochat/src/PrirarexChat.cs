@@ -87,7 +87,7 @@ namespace Com.Prirarex.Innsochat
                     __args[0] = new global::Java.Interop.JniArgumentValue(native_url);
                     __args[1] = new global::Java.Interop.JniArgumentValue(native_tenantSid);
                     __args[2] = new global::Java.Interop.JniArgumentValue(native_configSid);
-                    var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", (this as global::Java.Interop.IJavaPeerable).GetType(), __args);
+                    var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", GetType(), __args);
                     SetHandle(__r.Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
                     _members.InstanceMethods.FinishCreateInstance("(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", this, __args);
                 }
@@ -170,8 +170,8 @@ namespace Com.Prirarex.Innsochat
             {
                 global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue[2];
                 // Both handles are lent to the call, so nothing is deleted afterwards.
-                __args[0] = new global::Java.Interop.JniArgumentValue((activity == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)activity).Handle);
-                __args[1] = new global::Java.Interop.JniArgumentValue((config == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)config).Handle);
+                __args[0] = new global::Java.Interop.JniArgumentValue((activity == null) ? global::System.IntPtr.Zero : activity.Handle);
+                __args[1] = new global::Java.Interop.JniArgumentValue((config == null) ? global::System.IntPtr.Zero : config.Handle);
                 // A @JvmStatic method of the Kotlin object, called on the class.
                 _members.StaticMethods.InvokeVoidMethod(__id, __args);
             }

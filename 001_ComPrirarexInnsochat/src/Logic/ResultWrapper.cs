@@ -38,8 +38,8 @@ namespace Com.Prirarex.Innsochat.Logic
                     // The throwable's own handle is lent rather than a new reference being made.
                     // For that reason the finally keeps it alive instead of deleting a reference,
                     // and a null throwable reaches Java as null.
-                    __args[3] = new global::Java.Interop.JniArgumentValue((throwable == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)throwable).Handle);
-                    var __r = _members.InstanceMethods.StartCreateInstance("(ILjava/lang/String;Ljava/lang/String;Ljava/lang/Throwable;)V", (this as global::Java.Interop.IJavaPeerable).GetType(), __args);
+                    __args[3] = new global::Java.Interop.JniArgumentValue((throwable == null) ? global::System.IntPtr.Zero : throwable.Handle);
+                    var __r = _members.InstanceMethods.StartCreateInstance("(ILjava/lang/String;Ljava/lang/String;Ljava/lang/Throwable;)V", GetType(), __args);
                     // Must run before FinishCreateInstance, so that any call back into managed
                     // code from the Java constructor finds this peer. The local reference is
                     // handed over to this object and released.
@@ -144,8 +144,7 @@ namespace Com.Prirarex.Innsochat.Logic
                     try
                     {
                         // The int is returned by value, so there is no reference to free.
-                        var __rm = _members.InstanceMethods.InvokeNonvirtualInt32Method(__id, this, null);
-                        return __rm;
+                        return _members.InstanceMethods.InvokeNonvirtualInt32Method(__id, this, null);
                     }
                     finally
                     {
@@ -181,8 +180,7 @@ namespace Com.Prirarex.Innsochat.Logic
                 try
                 {
                     // This positional accessor has the same int signature as HttpStatus.
-                    var __rm = _members.InstanceMethods.InvokeNonvirtualInt32Method(__id, this, null);
-                    return __rm;
+                    return _members.InstanceMethods.InvokeNonvirtualInt32Method(__id, this, null);
                 }
                 finally
                 {
@@ -247,7 +245,7 @@ namespace Com.Prirarex.Innsochat.Logic
                     __args[0] = new global::Java.Interop.JniArgumentValue(httpStatus);
                     __args[1] = new global::Java.Interop.JniArgumentValue(native_errorCode);
                     __args[2] = new global::Java.Interop.JniArgumentValue(native_errorMessage);
-                    __args[3] = new global::Java.Interop.JniArgumentValue((throwable == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)throwable).Handle);
+                    __args[3] = new global::Java.Interop.JniArgumentValue((throwable == null) ? global::System.IntPtr.Zero : throwable.Handle);
                     // The Java side returns a new Error. The throwable handle is lent, so the
                     // finally keeps the wrapper alive without deleting a reference.
                     var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod(__id, this, __args);
@@ -292,7 +290,7 @@ namespace Com.Prirarex.Innsochat.Logic
                     __args[0] = new global::Java.Interop.JniArgumentValue(native_data);
                     // The runtime type selects the Java class. The Java constructor runs only once
                     // FinishCreateInstance is reached.
-                    var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/Object;)V", (this as global::Java.Interop.IJavaPeerable).GetType(), __args);
+                    var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/Object;)V", GetType(), __args);
                     SetHandle(__r.Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
                     _members.InstanceMethods.FinishCreateInstance("(Ljava/lang/Object;)V", this, __args);
                 }

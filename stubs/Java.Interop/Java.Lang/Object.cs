@@ -12,7 +12,6 @@ namespace Java.Lang
     public class Object : IJavaObject, IJavaPeerable
     {
         private static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
-        private readonly bool _borrowed;
         private IntPtr _handle;
 
         /// <summary>Makes a new Java object (a java.lang.Object) with this as its peer.</summary>
@@ -27,12 +26,6 @@ namespace Java.Lang
             SetHandle(handle, transfer);
         }
 
-        private Object(Throwable throwable)
-        {
-            _handle = throwable.Handle;
-            _borrowed = true;
-        }
-
         public IntPtr Handle => _handle;
 
         public virtual JniPeerMembers JniPeerMembers => _members;
@@ -42,11 +35,6 @@ namespace Java.Lang
         protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
 
         protected virtual Type ThresholdType => _members.ManagedPeerType;
-
-        /// <summary>001's generated code writes ((Java.Lang.Object)throwable).Handle. In Mono.Android a Throwable
-        /// is a System.Exception and that cast does not compile; here it gives a view that shares the throwable's
-        /// reference, so the Handle is the throwable's.</summary>
-        public static explicit operator Object(Throwable value) => new Object(value);
 
         /// <summary>A Java array of objects, e.g. the Uri[] a file chooser callback takes.</summary>
         public static implicit operator Object?(Object[]? value) => value == null ? null : new ObjectArray(value);
@@ -67,8 +55,7 @@ namespace Java.Lang
         public void Dispose()
         {
             Dispose(true);
-            if (!_borrowed)
-                Jvm.Unbind(this, _handle);
+            Jvm.Unbind(this, _handle);
             _handle = IntPtr.Zero;
             GC.SuppressFinalize(this);
         }
@@ -76,8 +63,7 @@ namespace Java.Lang
         /// <summary>A collected peer lets go of its reference, as Mono.Android's do.</summary>
         ~Object()
         {
-            if (!_borrowed)
-                Jvm.DeleteRef(_handle);
+            Jvm.DeleteRef(_handle);
         }
 
         protected virtual void Dispose(bool disposing)

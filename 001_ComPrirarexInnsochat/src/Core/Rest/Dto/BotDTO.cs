@@ -32,7 +32,7 @@ namespace Com.Prirarex.Innsochat.Core.Rest.Dto
                 // Allocation and the Java constructor call are split across StartCreateInstance
                 // and FinishCreateInstance. Passing the runtime type lets the runtime pick the
                 // Java class registered for it.
-                var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/String;Ljava/lang/String;)V", (this as global::Java.Interop.IJavaPeerable).GetType(), __args);
+                var __r = _members.InstanceMethods.StartCreateInstance("(Ljava/lang/String;Ljava/lang/String;)V", GetType(), __args);
                 // The handle must be set before FinishCreateInstance, so that a call back into
                 // managed code during the Java constructor finds this peer. TransferLocalRef hands
                 // the local reference to this object, which keeps its own reference and releases
@@ -208,7 +208,7 @@ namespace Com.Prirarex.Innsochat.Core.Rest.Dto
                     // A null argument reaches Java as a null reference. Otherwise the wrapper's
                     // existing handle is lent to the call rather than a new reference being made,
                     // so nothing is deleted afterwards.
-                    __args[0] = new global::Java.Interop.JniArgumentValue((jsonObject == null) ? global::System.IntPtr.Zero : ((global::Java.Lang.Object)jsonObject).Handle);
+                    __args[0] = new global::Java.Interop.JniArgumentValue((jsonObject == null) ? global::System.IntPtr.Zero : jsonObject.Handle);
                     var __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod(__id, this, __args);
                     return global::Java.Lang.Object.GetObject<global::Com.Prirarex.Innsochat.Core.Rest.Dto.BotDTO>(__rm.Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);
                 }
