@@ -1,5 +1,5 @@
-// Stand-in for the chat SDK's Kotlin data class com.prirarex.innsochat.core.rest.dto.BotDTO (the Java side of 001's
-// BotDTO binding) and its companion object's JSON factory.
+// Stand-in for the chat SDK's Kotlin data class com.prirarex.innsochat.core.rest.dto.BotDTO (the Java side of the chat
+// binding's BotDTO) and its companion object's JSON factory.
 using StandIn.Java;
 using StandIn.Jvm;
 

@@ -1,5 +1,5 @@
 // Stand-in for the chat SDK's entry point com.prirarex.innsochat.PrirarexChat (a Kotlin object), its Config and the
-// chat attributes whose custom entries tag the conversation (the Java side of 001's PrirarexChat binding).
+// chat attributes whose custom entries tag the conversation (the Java side of the chat binding's PrirarexChat).
 using StandIn.Java;
 using StandIn.Jvm;
 

@@ -1,5 +1,5 @@
 // Stand-in for the chat SDK's Kotlin sealed class com.prirarex.innsochat.logic.ResultWrapper<T> and its data classes
-// Success<T> and Error (the Java side of 001's ResultWrapper binding): the result of a REST call.
+// Success<T> and Error (the Java side of the chat binding's ResultWrapper): the result of a REST call.
 using StandIn.Java;
 using StandIn.Jvm;
 

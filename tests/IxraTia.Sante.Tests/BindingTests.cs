@@ -9,7 +9,7 @@ using Xunit;
 namespace IxraTia.Sante.Tests
 {
     /// <summary>
-    /// The chat SDK's binding (001): its generated code runs unchanged over the stand-in JNI and gives back what the
+    /// The chat SDK's binding (Com.Prirarex.Innsochat): its generated code runs unchanged over the stand-in JNI and gives back what the
     /// Java side stored. The chat is one per process, as the app's, so these run with the phone tests, one at a time.
     /// </summary>
     [Collection("Phone")]
