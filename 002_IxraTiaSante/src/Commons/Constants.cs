@@ -44,11 +44,11 @@ namespace IxraTia.Sante.Commons
         /// Keys for stored identity tokens. Changing a value loses tokens already saved under the
         /// previous key.
         /// </summary>
-        public const string Preff_access_token = "access_token";
-        public const string Preff_refresh_token = "refresh_token";
-        public const string Preff_id_token = "id_token";
-        public const string Preff_ipaas_token = "ipaas_token";
-        public const string Preff_token_expiration_date = "token_expiration_date";
+        public const string Pref_access_token = "access_token";
+        public const string Pref_refresh_token = "refresh_token";
+        public const string Pref_id_token = "id_token";
+        public const string Pref_ipaas_token = "ipaas_token";
+        public const string Pref_token_expiration_date = "token_expiration_date";
 
         #endregion
 

@@ -56,7 +56,7 @@ namespace IxraTia.Sante.DTOs
         public MembershipDetails Details { get; set; }
 
         [JsonProperty(PropertyName = "BeneficiairesListe")]
-        public BeneficiairesListe BeneficiatiesList { get; set; }
+        public BeneficiairesListe BeneficiariesList { get; set; }
 
         [JsonProperty(PropertyName = "CarteTPListe")]
         public CarteTPList CarteTPList { get; set; }

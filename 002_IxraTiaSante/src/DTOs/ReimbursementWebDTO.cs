@@ -68,7 +68,7 @@ namespace IxraTia.Sante.DTOs
     public class Act
     {
         [JsonProperty(PropertyName = "Nom")]
-        public string BenficiaryLastName { get; set; }
+        public string BeneficiaryLastName { get; set; }
 
         [JsonProperty(PropertyName = "Prenom")]
         public string BeneficiaryFirstName { get; set; }

@@ -29,7 +29,7 @@ public class AuthService : IAuthService
         private readonly int _refreshTokenValidityInDays = 30;
         private readonly string _uiLocale = Preferences.Get("language", "FRA") == "FRA" ? "fr-FR" : "en-US";
         private readonly string ChangePasswordPolicyParameter = "B2C_1A_PEX_ChangePassword";
-        private readonly string PolicityParameter = "p";
+        private readonly string PolicyParameter = "p";
 
         private string LoginAuthority = $"{Settings.EmbarkUrl}/{Settings.EmbarkLoginLogoutPolicy}";
         private string LogoutUrl = $"{Settings.EmbarkUrl}/{Settings.EmbarkLoginLogoutPolicy}/oauth2/logout?post_logout_redirect_uri=msauth.com.qualarel.openidpoc%3A%2F%2Flogout";
@@ -40,7 +40,7 @@ public class AuthService : IAuthService
         public string RefreshToken { get => SecureStorage.GetAsync("refresh_token").Result ?? string.Empty; set => SecureStorage.SetAsync("refresh_token", value).Wait(); }
         public string IdToken { get => SecureStorage.GetAsync("id_token").Result ?? string.Empty; set => SecureStorage.SetAsync("id_token", value).Wait(); }
         public string IpaasToken { get => SecureStorage.GetAsync("ipaas_token").Result ?? string.Empty; set => SecureStorage.SetAsync("ipaas_token", value).Wait(); }
-        public DateTime? TokenExpiracyDate { get { var expirationDate = Preferences.Get("token_expiration_date", DateTime.MinValue); return expirationDate == DateTime.MinValue ? (DateTime?)null : expirationDate; } set { if (value.HasValue) Preferences.Set("token_expiration_date", value.Value); else Preferences.Set("token_expiration_date", DateTime.MinValue); } }
+        public DateTime? TokenExpirationDate { get { var expirationDate = Preferences.Get("token_expiration_date", DateTime.MinValue); return expirationDate == DateTime.MinValue ? (DateTime?)null : expirationDate; } set { if (value.HasValue) Preferences.Set("token_expiration_date", value.Value); else Preferences.Set("token_expiration_date", DateTime.MinValue); } }
 
         private readonly IBrowser _browser;
 
@@ -73,24 +73,24 @@ public class AuthService : IAuthService
             return oidcOptions;
         }
 
-        private void SetPreferences(string accessToken, string refreshToken, string idToken, string ipaasToken, DateTime refreshTokenExpirationDate)
+        private void SetPreferences(string accessToken, string refreshToken, string idToken, string ipaasToken, DateTime accessTokenExpirationDate)
         {
             AccessToken = accessToken;
             RefreshToken = refreshToken;
             IdToken = idToken;
             IpaasToken = ipaasToken;
-            TokenExpiracyDate = refreshTokenExpirationDate;
+            TokenExpirationDate = accessTokenExpirationDate;
         }
         private bool IsTokenStillValid()
         {
-            bool preferenceValuesExist = TokenExpiracyDate != null && !string.IsNullOrEmpty(AccessToken) && !string.IsNullOrEmpty(RefreshToken) && !string.IsNullOrEmpty(IdToken) && !string.IsNullOrEmpty(IpaasToken);
-            return preferenceValuesExist && TokenExpiracyDate >= DateTime.Now.AddMinutes(5);
+            bool preferenceValuesExist = TokenExpirationDate != null && !string.IsNullOrEmpty(AccessToken) && !string.IsNullOrEmpty(RefreshToken) && !string.IsNullOrEmpty(IdToken) && !string.IsNullOrEmpty(IpaasToken);
+            return preferenceValuesExist && TokenExpirationDate >= DateTime.Now.AddMinutes(5);
         }
 
         private bool IsRefreshTokenStillValid()
         {
-            bool preferenceValuesExist = TokenExpiracyDate != null && !string.IsNullOrEmpty(AccessToken) && !string.IsNullOrEmpty(RefreshToken) && !string.IsNullOrEmpty(IdToken) && !string.IsNullOrEmpty(IpaasToken);
-            return preferenceValuesExist && DateTime.Now <= TokenExpiracyDate.Value.AddDays(_refreshTokenValidityInDays).AddHours(-1).AddMinutes(-5);
+            bool preferenceValuesExist = TokenExpirationDate != null && !string.IsNullOrEmpty(AccessToken) && !string.IsNullOrEmpty(RefreshToken) && !string.IsNullOrEmpty(IdToken) && !string.IsNullOrEmpty(IpaasToken);
+            return preferenceValuesExist && DateTime.Now <= TokenExpirationDate.Value.AddDays(_refreshTokenValidityInDays).AddHours(-1).AddMinutes(-5);
         }
 
         private async Task<bool> SignInAsync(string authority, bool isFromSignUp = false)
@@ -220,7 +220,7 @@ public class AuthService : IAuthService
             RefreshToken = string.Empty;
             IdToken = string.Empty;
             IpaasToken = string.Empty;
-            TokenExpiracyDate = null;
+            TokenExpirationDate = null;
         }
 
         public async Task<bool> LogoutAsync()

@@ -63,7 +63,7 @@ namespace IxraTia.Sante.ViewModels
                 await ShowFirstConnectionPopupIfNeeded();
                 await SetKey();
                 SetUserLanguage();
-                await SetCarteTPAvaibility();
+                await SetCarteTPAvailability();
 
             }
             catch (Exception ex)
@@ -313,11 +313,11 @@ namespace IxraTia.Sante.ViewModels
                     _loggerService.Info($"End Check version");
 
                     _loggerService.Info($"Start Get MonCompte");
-                    var getMonComptResponse = await _dataTransferHandlerService.GetMemberInfoAsync();
+                    var getMonCompteResponse = await _dataTransferHandlerService.GetMemberInfoAsync();
 
                     // The flow goes on only if the account call succeeded and the user has at
                     // least one membership, because the later loads index into Memberships[0].
-                    if (getMonComptResponse == null || !getMonComptResponse.Value || Constants.User == null || !(Constants.User.Memberships?.Any() ?? false))
+                    if (getMonCompteResponse == null || !getMonCompteResponse.Value || Constants.User == null || !(Constants.User.Memberships?.Any() ?? false))
                     {
                         Device.BeginInvokeOnMainThread(async () =>
                         {
@@ -396,7 +396,7 @@ namespace IxraTia.Sante.ViewModels
             // are fetched as letters.
             var idInterneAdherentPrincipal = Constants.User.Memberships[0]?.Details?.InternalMemberId;
 
-            var certificats = Constants.User.Memberships.SelectMany(x => x.BeneficiatiesList?.Beneficiaries ?? new List<Beneficiary>())?.Where(x=> x.InternalId == idInterneAdherentPrincipal)?.Where(x => x.CarteTPList?.CarteTPs != null)?.SelectMany(x => x.CarteTPList?.CarteTPs)?.OrderBy(x => x.CertificateYear);
+            var certificats = Constants.User.Memberships.SelectMany(x => x.BeneficiariesList?.Beneficiaries ?? new List<Beneficiary>())?.Where(x=> x.InternalId == idInterneAdherentPrincipal)?.Where(x => x.CarteTPList?.CarteTPs != null)?.SelectMany(x => x.CarteTPList?.CarteTPs)?.OrderBy(x => x.CertificateYear);
 
             if (certificats != null && certificats.Any() && certificats.Select(x => x.CertificateYear).Count() >= 1)
             {
@@ -470,7 +470,7 @@ namespace IxraTia.Sante.ViewModels
                     // early leaves only the cards inserted up to that point and none from before.
                     await repo.DropAsync();
 
-                    foreach (var beneficiary in Constants.User.Memberships.Where(x => x.BeneficiatiesList?.Beneficiaries != null).SelectMany(x => x.BeneficiatiesList.Beneficiaries.Select(b => b)))
+                    foreach (var beneficiary in Constants.User.Memberships.Where(x => x.BeneficiariesList?.Beneficiaries != null).SelectMany(x => x.BeneficiariesList.Beneficiaries.Select(b => b)))
                     {
                         // The session is checked once per beneficiary, and the loop stops at the
                         // first failure.
@@ -638,7 +638,7 @@ namespace IxraTia.Sante.ViewModels
         /// The card shortcut appears only in the Santé app, with biometrics available and the saved
         /// letter file still present on disk.
         /// </summary>
-        async Task SetCarteTPAvaibility() => IsCarteTPAvailable = !string.IsNullOrEmpty(Preferences.Get("currentCertificatPath", string.Empty)) && await CrossFingerprint.Current.IsAvailableAsync(true) && IsSanteApp && new FileInfo(Preferences.Get("currentCertificatPath", string.Empty)).Exists;
+        async Task SetCarteTPAvailability() => IsCarteTPAvailable = !string.IsNullOrEmpty(Preferences.Get("currentCertificatPath", string.Empty)) && await CrossFingerprint.Current.IsAvailableAsync(true) && IsSanteApp && new FileInfo(Preferences.Get("currentCertificatPath", string.Empty)).Exists;
 
         static void SetUserLanguage()
         {

@@ -592,7 +592,7 @@ namespace IxraTia.Sante.ViewModels
                                 // least one card. For example, two memberships that list the same
                                 // person with cards count as 1. When Memberships is null the count
                                 // is 0, so the "not available" popup is shown.
-                                var tpCardNumber = this.Member.Memberships?.SelectMany(x => x.BeneficiatiesList.Beneficiaries)
+                                var tpCardNumber = this.Member.Memberships?.SelectMany(x => x.BeneficiariesList.Beneficiaries)
                                     .Where(x => x.CarteTPList?.CarteTPs?.Any() ?? false)
                                     .DistinctBy(x => x.FullName)
                                     .Count() ?? 0;
@@ -605,7 +605,7 @@ namespace IxraTia.Sante.ViewModels
                                 {
                                     // SelectedBeneficiary is the first beneficiary with a card,
                                     // as with the "tpCard" key below.
-                                    Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiatiesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
+                                    Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiariesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
                                     targetPage = new NavigationPage(new TPCardView());
                                 }
                                 else
@@ -723,7 +723,7 @@ namespace IxraTia.Sante.ViewModels
                             }
                             else
                             {
-                                var tpCardNumber = this.Member.Memberships?.SelectMany(x => x.BeneficiatiesList.Beneficiaries)
+                                var tpCardNumber = this.Member.Memberships?.SelectMany(x => x.BeneficiariesList.Beneficiaries)
                                     .Where(x => x.CarteTPList?.CarteTPs?.Any() ?? false)
                                     .DistinctBy(x => x.FullName)
                                     .Count() ?? 0;
@@ -734,7 +734,7 @@ namespace IxraTia.Sante.ViewModels
                                 }
                                 else if (tpCardNumber == 1)
                                 {
-                                    Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiatiesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
+                                    Constants.SelectedBeneficiary = this.Member.Memberships.SelectMany(x => x.BeneficiariesList.Beneficiaries).First(x => x.CarteTPList?.CarteTPs?.Any() ?? false);
                                     targetPage = new NavigationPage(new TPCardView());
                                 }
                                 else
@@ -1078,7 +1078,7 @@ namespace IxraTia.Sante.ViewModels
             return true;
         }
 
-        protected async Task<bool> AskPermissionsForCameraGalleryAndFiles()
+        protected async Task<bool> AskPermissionsForCameraAndGallery()
         {
             // Checks the camera and then photos. This method asks for no file-access permission.
             var cameraPermissionStatus = await Permissions.CheckStatusAsync<Permissions.Camera>();

@@ -42,7 +42,7 @@ namespace IxraTia.Sante.ViewModels
                     // Takes the main member's card with the lowest CertificateYear across all
                     // memberships.
                     var currentCertificat = (Constants.User.Memberships
-                            .SelectMany(x => x.BeneficiatiesList?.Beneficiaries ?? new List<DTOs.Beneficiary>())
+                            .SelectMany(x => x.BeneficiariesList?.Beneficiaries ?? new List<DTOs.Beneficiary>())
                             .Where(x => x.InternalId == idInterneAdherentPrincipal)
                             .Where(x => x.CarteTPList?.CarteTPs != null)
                             .SelectMany(x => x.CarteTPList?.CarteTPs))?

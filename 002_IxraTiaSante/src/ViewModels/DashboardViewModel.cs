@@ -126,7 +126,7 @@ namespace IxraTia.Sante.ViewModels
                     var beneficiaries = new List<string>();
                     // Collects the last names of every beneficiary on every membership, used to
                     // match against each reimbursement's Beneficiary text.
-                    Member.Memberships.Select(x => x.BeneficiatiesList).ToList().ForEach(x => beneficiaries.AddRange(x.Beneficiaries.Select(y => y.LastName)));
+                    Member.Memberships.Select(x => x.BeneficiariesList).ToList().ForEach(x => beneficiaries.AddRange(x.Beneficiaries.Select(y => y.LastName)));
 
                     // Newest value date first; the first one whose Beneficiary contains a known
                     // last name and whose state is E or P is taken.

@@ -75,7 +75,7 @@ namespace IxraTia.Sante.ViewModels
 
 				_beneficiaryList = new List<Beneficiary>();
 				// Flattens the beneficiaries of every membership into one list.
-				Member.Memberships.Select(x => x.BeneficiatiesList).ToList().ForEach(x => _beneficiaryList.AddRange(x.Beneficiaries));
+				Member.Memberships.Select(x => x.BeneficiariesList).ToList().ForEach(x => _beneficiaryList.AddRange(x.Beneficiaries));
 
                 if (_beneficiaryList?.Any() == true)
                 {

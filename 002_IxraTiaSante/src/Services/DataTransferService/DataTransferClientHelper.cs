@@ -66,7 +66,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return default!;
                     }
                     var uriString = route;
-                    var client = GetClientAsync(cancellationToken);
+                    var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
                         httpMethod, uriString, jsonContent);
@@ -151,7 +151,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
                     var uriString = route;
-                    var client = GetClientAsync(cancellationToken);
+                    var client = GetClient(cancellationToken);
 
                     var request = CreateQualarelRolesHttpRequestMessage(
                         httpMethod, uriString, jsonContent);
@@ -213,7 +213,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return null;
                     }
                     var uriString = route;
-                    var client = GetClientAsync(cancellationToken);
+                    var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
                         httpMethod, uriString, jsonContent);
@@ -267,7 +267,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return default!;
                     }
                     var uriString = route;
-                    var client = GetClientAsync(cancellationToken);
+                    var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
                         DataSyncHttpMethod.Put, uriString, jsonContent);
@@ -339,7 +339,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return default!;
                     }
                     var uriString = route; ;
-                    var client = GetClientAsync(cancellationToken);
+                    var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
                         DataSyncHttpMethod.Patch, uriString, jsonContent);
@@ -398,7 +398,7 @@ namespace IxraTia.Sante.Services.DataTransferService
         /// <summary>
         /// Always hands back the single shared client. The token parameter is not used.
         /// </summary>
-        private HttpClient GetClientAsync(CancellationToken cancellationToken = default)
+        private HttpClient GetClient(CancellationToken cancellationToken = default)
         {
             return _httpClient;
         }

@@ -86,8 +86,8 @@ namespace IxraTia.Sante.Services.DataTransferService
                         MessagingCenter.Send<object, string>(this, "ChangeLanguage", "Refresh"); // Rafraichir les labels de la page Menu (labels écrit en dur)
                         // Only the first membership's team URL is kept. With no memberships, the
                         // preference is set to null.
-                        var teamCodes = getMemberInfo.Data.MembershipsList?.Memberships?.Select(x => x.Details.DedicatedTeam.AcceoUrl);
-                        Preferences.Set("acceo", teamCodes?.FirstOrDefault());
+                        var acceoUrls = getMemberInfo.Data.MembershipsList?.Memberships?.Select(x => x.Details.DedicatedTeam.AcceoUrl);
+                        Preferences.Set("acceo", acceoUrls?.FirstOrDefault());
                         // The capacity match ignores case and surrounding spaces, so "X,
                         // EXIMessagerie " gives true. Null capacities give false.
                         Preferences.Set("msx", getMemberInfo.Data.Capacities?.Split(',').Any(x => x.ToLower().Trim() == "eximessagerie") ?? false);
@@ -170,7 +170,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                     city != Constants.User.Person.Address.City ||
                     countryCode != Constants.User.Person.Address.CountryCode)
                 {
-                    var parameters1 = new
+                    var addressParameters = new
                     {
                         Entete = new
                         {
@@ -201,7 +201,7 @@ namespace IxraTia.Sante.Services.DataTransferService
 
                     InfoContactWebDTO result =
                         await _dataTransferClientHelper.PutClientAsync<InfoContactWebDTO>(route,
-                            JsonConvert.SerializeObject(parameters1));
+                            JsonConvert.SerializeObject(addressParameters));
                     // Unlike the other methods, a non-"O" or missing status returns null rather
                     // than false, and Constants.Status may be set to null. If the address request
                     // fails, the phone request is not attempted.
@@ -222,7 +222,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                 {
                     // The phone request repeats the full address block, so both requests carry the
                     // same payload apart from the modification code.
-                    var parameters2 = new
+                    var phoneParameters = new
                     {
                         Entete = new
                         {
@@ -253,7 +253,7 @@ namespace IxraTia.Sante.Services.DataTransferService
 
                     InfoContactWebDTO result =
                         await _dataTransferClientHelper.PutClientAsync<InfoContactWebDTO>(route,
-                            JsonConvert.SerializeObject(parameters2));
+                            JsonConvert.SerializeObject(phoneParameters));
                     if (result?.Data?.Statut?.Code != "O")
                     {
                         Constants.Status = result?.Data?.Statut;
@@ -640,10 +640,10 @@ namespace IxraTia.Sante.Services.DataTransferService
                     ChoixUtilisateur = isConfirmation ? "O" : "N"
                 };
 
-                BaseStatusWebDTO membershipResultStatus = await _dataTransferClientHelper.PatchClientAsync<BaseStatusWebDTO>(route, JsonConvert.SerializeObject(parameters));
+                BaseStatusWebDTO languageChangeResult = await _dataTransferClientHelper.PatchClientAsync<BaseStatusWebDTO>(route, JsonConvert.SerializeObject(parameters));
                 // An error code takes precedence over the plain status code. The result is null
                 // when there is no status.
-                return membershipResultStatus?.Statut?.CodeErreur ?? membershipResultStatus?.Statut?.Code;
+                return languageChangeResult?.Statut?.CodeErreur ?? languageChangeResult?.Statut?.Code;
             }
             catch (Exception e)
             {

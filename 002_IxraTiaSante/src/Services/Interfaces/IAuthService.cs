@@ -34,6 +34,6 @@ namespace IxraTia.Sante.Services.Interfaces
         /// <summary>
         /// This is nullable, so callers must handle the case where no expiry date is held.
         /// </summary>
-        DateTime? TokenExpiracyDate { get; set; }
+        DateTime? TokenExpirationDate { get; set; }
     }
 }

@@ -58,7 +58,7 @@ namespace IxraTia.Sante.ViewModels.ContactUs
         #region Fields
         private string _contactName;
         private string _contactAddress;
-        private string _phoneNumer;
+        private string _phoneNumber;
         private string _faxNumber;
         private bool _isContactVisible;
         private bool _isBtnCallVisible;
@@ -162,10 +162,10 @@ namespace IxraTia.Sante.ViewModels.ContactUs
 
         public string PhoneNumber
         {
-            get => _phoneNumer;
+            get => _phoneNumber;
             set
             {
-                _phoneNumer = value;
+                _phoneNumber = value;
                 RaisePropertyChanged(nameof(PhoneNumber));
             }
         }
@@ -248,7 +248,7 @@ namespace IxraTia.Sante.ViewModels.ContactUs
 namespace IxraTia.Sante.ViewModels.ContactUs
 {
     /// <summary>
-    /// Backs the secure mailbox page, which opens only after storage and camera, gallery and file
+    /// Backs the secure mailbox page, which opens only after storage, camera and gallery
     /// permissions are granted.
     /// </summary>
     public class MsxMailboxViewModel : BaseViewModel
@@ -281,18 +281,18 @@ namespace IxraTia.Sante.ViewModels.ContactUs
                 
                 // Storage permission is requested only on Android versions below 13; elsewhere
                 // this step is skipped and the flag stays false.
-                bool isAccepted = DeviceInfo.Platform == DevicePlatform.Android && DeviceInfo.Version < new Version(13, 0);
-                if (isAccepted)
-                    isAccepted = !await AskPermissionsForStorage();
+                bool isStorageRefused = DeviceInfo.Platform == DevicePlatform.Android && DeviceInfo.Version < new Version(13, 0);
+                if (isStorageRefused)
+                    isStorageRefused = !await AskPermissionsForStorage();
 
-                if (isAccepted)
+                if (isStorageRefused)
                 {
                     // The "#" placeholder in the message is replaced with the app name.
                     await ShowExceptionOrErrorMessage(Resources["MsgStoragePermission"].Replace("#", IsSanteApp ? "Santé" : "Expat"));
                     return;
                 }               
 
-                if(!await AskPermissionsForCameraGalleryAndFiles())
+                if(!await AskPermissionsForCameraAndGallery())
                 {
                     await ShowExceptionOrErrorMessage(Resources["MsgStoragePermission"].Replace("#", IsSanteApp ? "Santé" : "Expat"));
                     return;

@@ -365,9 +365,9 @@ namespace IxraTia.Sante.ViewModels.Geolocalization
                 }
                 else if (_position != null)
                 {
-                    var address = await CrossGeolocator.Current.GetAddressesForPositionAsync(_position);
-                    if (address?.Any() == true)
-                        await GetPartners(address.First());
+                    var addresses = await CrossGeolocator.Current.GetAddressesForPositionAsync(_position);
+                    if (addresses?.Any() == true)
+                        await GetPartners(addresses.First());
                 }
             }
             catch (Exception e)

@@ -28,13 +28,13 @@ namespace IxraTia.Sante.ViewModels.MyAccount
 
         private ObservableCollection<MembershipGroupWrapper> _memberships;
 
-        private ObservableCollection<string> _beneficiairies;
+        private ObservableCollection<string> _beneficiaries;
 
-        private string _selectedBeneficiairy;
+        private string _selectedBeneficiary;
 
         private ObservableCollection<string> _certificateTypes;
 
-        private string _selectedCetificateType;
+        private string _selectedCertificateType;
 
         private ICommand _onSelectedCommand;
 
@@ -70,8 +70,8 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                 // beneficiary at index 0 is flagged as first.
                 if (Member.Memberships.Any())
                     Member.Memberships.ForEach(x => Memberships.Add(new MembershipGroupWrapper(x.Details,
-                        x.BeneficiatiesList.Beneficiaries.Select(y
-                        => new MembershipWrapper(y, x.Details, x.BeneficiatiesList.Beneficiaries.IndexOf(y) == 0)),
+                        x.BeneficiariesList.Beneficiaries.Select(y
+                        => new MembershipWrapper(y, x.Details, x.BeneficiariesList.Beneficiaries.IndexOf(y) == 0)),
                         !Memberships.Any())));
 
                 SetDynamicLabels();
@@ -119,20 +119,20 @@ namespace IxraTia.Sante.ViewModels.MyAccount
 
         public ObservableCollection<string> Beneficiaries
         {
-            get => _beneficiairies;
+            get => _beneficiaries;
             set
             {
-                _beneficiairies = value;
+                _beneficiaries = value;
                 RaisePropertyChanged();
             }
         }
 
         public string SelectedBeneficiary
         {
-            get => _selectedBeneficiairy;
+            get => _selectedBeneficiary;
             set
             {
-                _selectedBeneficiairy = value;
+                _selectedBeneficiary = value;
                 RaisePropertyChanged();
             }
         }
@@ -149,10 +149,10 @@ namespace IxraTia.Sante.ViewModels.MyAccount
 
         public string SelectedCertificateType
         {
-            get => _selectedCetificateType;
+            get => _selectedCertificateType;
             set
             {
-                _selectedCetificateType = value;
+                _selectedCertificateType = value;
                 RaisePropertyChanged();
             }
         }
@@ -184,7 +184,7 @@ namespace IxraTia.Sante.ViewModels.MyAccount
                 if (!group.IsDetailsVisible)
                     group.Clear();
                 else
-                    Member.Memberships.First(x => group.Title == x.Details.Product.Name + "\n" + x.Details.Contract.Name).BeneficiatiesList.Beneficiaries.Select(x => new MembershipWrapper(x, group.Details, Member.Memberships.First(m => group.Title == m.Details.Product.Name + "\n" + m.Details.Contract.Name).BeneficiatiesList.Beneficiaries.IndexOf(x) == 0)).ToList().ForEach(x => group.Add(x));
+                    Member.Memberships.First(x => group.Title == x.Details.Product.Name + "\n" + x.Details.Contract.Name).BeneficiariesList.Beneficiaries.Select(x => new MembershipWrapper(x, group.Details, Member.Memberships.First(m => group.Title == m.Details.Product.Name + "\n" + m.Details.Contract.Name).BeneficiariesList.Beneficiaries.IndexOf(x) == 0)).ToList().ForEach(x => group.Add(x));
 
                 MessagingCenter.Send("MemberListView", "Height");
             }
@@ -298,7 +298,7 @@ namespace IxraTia.Sante.ViewModels.MyAccount
         private void SetDynamicLabels()
         {
             _beneficiaryList = new List<Beneficiary>();
-            Member.Memberships.Select(x => x.BeneficiatiesList).ToList().ForEach(x => _beneficiaryList.AddRange(x.Beneficiaries));
+            Member.Memberships.Select(x => x.BeneficiariesList).ToList().ForEach(x => _beneficiaryList.AddRange(x.Beneficiaries));
 
             // Names are sorted and de-duplicated, so two beneficiaries with the same name share
             // one entry.

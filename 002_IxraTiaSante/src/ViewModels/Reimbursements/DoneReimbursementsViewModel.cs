@@ -36,9 +36,9 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 await Task.Delay(TimeSpan.FromSeconds(1));
                 _reimbursementList = new ObservableCollection<ReimbursementGroupWrapper>();
                 // Only payments with a value date and state "E" or "P" count as done.
-                var doneReimboursements = Constants.Reimbursements?.Where(r => r.ValueDate.HasValue && (r.State == "E" || r.State == "P"));
+                var doneReimbursements = Constants.Reimbursements?.Where(r => r.ValueDate.HasValue && (r.State == "E" || r.State == "P"));
                 // Newest value date first; each payment becomes one collapsed group.
-                if (doneReimboursements?.Any() == true) doneReimboursements.OrderByDescending(x => x.ValueDate).ForEach(x => _reimbursementList.Add(new ReimbursementGroupWrapper(x)));
+                if (doneReimbursements?.Any() == true) doneReimbursements.OrderByDescending(x => x.ValueDate).ForEach(x => _reimbursementList.Add(new ReimbursementGroupWrapper(x)));
                 // If every payment is third-party, Reimbursements stays null and the list shows
                 // the empty state.
                 if (_reimbursementList?.Any(x => !x.IsThird) == true) Reimbursements = new ObservableCollection<ReimbursementGroupWrapper>(_reimbursementList.Where(x => !x.IsThird));

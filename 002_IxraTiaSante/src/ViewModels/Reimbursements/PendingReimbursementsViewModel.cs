@@ -44,7 +44,7 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                 Reimbursements = new ObservableCollection<ReimbursementGroupWrapper>();
                 // Claims in these states are treated as pending; any other state is left out. A
                 // null shared list gives an empty result.
-                var pendingReimboursements = Constants.Reimbursements
+                var pendingReimbursements = Constants.Reimbursements
                     ?.Where(x =>
                         x.State == "R" ||
                         x.State == "S" ||
@@ -54,8 +54,8 @@ namespace IxraTia.Sante.ViewModels.Reimbursements
                         x.State == "B"
                     );
 
-                if(pendingReimboursements?.Any()==true)
-                    pendingReimboursements
+                if(pendingReimbursements?.Any()==true)
+                    pendingReimbursements
                         .OrderByDescending(x => x.ValueDate)
                         .ForEach(x => Reimbursements.Add(new ReimbursementGroupWrapper(x)));
 

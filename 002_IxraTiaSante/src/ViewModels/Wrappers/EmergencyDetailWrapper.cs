@@ -17,7 +17,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
         private string _title;
         private FormattedString _details;
         private bool _isLinkable;
-        private bool _isDetailsBisible;
+        private bool _isDetailsVisible;
 
         #endregion
 
@@ -95,10 +95,10 @@ namespace IxraTia.Sante.ViewModels.Wrappers
 
         public bool IsDetailsVisible
         {
-            get { return _isDetailsBisible; }
+            get { return _isDetailsVisible; }
             set
             {
-                _isDetailsBisible = value;
+                _isDetailsVisible = value;
                 RaisePropertyChanged(nameof(IsDetailsVisible));
             }
         }

@@ -14,7 +14,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
 
         private ImageSource _image;
         private string _title;
-        private ObservableCollection<EmergencyDetailWrapper> _explaination;
+        private ObservableCollection<EmergencyDetailWrapper> _explanation;
 
         #endregion
 
@@ -28,11 +28,11 @@ namespace IxraTia.Sante.ViewModels.Wrappers
         /// <summary>
         /// The title is stored in upper case; a null title throws here.
         /// </summary>
-        public EmergencyWrapper(ImageSource image, string title, ObservableCollection<EmergencyDetailWrapper> explaination)
+        public EmergencyWrapper(ImageSource image, string title, ObservableCollection<EmergencyDetailWrapper> explanation)
         {
             Image = image;
             Title = title.ToUpper();
-            Explaination = explaination;
+            Explaination = explanation;
         }
 
         #endregion
@@ -61,10 +61,10 @@ namespace IxraTia.Sante.ViewModels.Wrappers
 
         public ObservableCollection<EmergencyDetailWrapper> Explaination
         {
-            get { return _explaination; }
+            get { return _explanation; }
             set
             {
-                _explaination = value;
+                _explanation = value;
                 RaisePropertyChanged(nameof(Explaination));
             }
         }

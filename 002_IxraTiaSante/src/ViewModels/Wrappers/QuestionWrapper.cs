@@ -16,7 +16,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
         private string _question;
         private string _answer;
         private string _link;
-        private ObservableCollection<QuestionWrapper> _associatedQuestion;
+        private ObservableCollection<QuestionWrapper> _associatedQuestions;
 
         #endregion
 
@@ -91,10 +91,10 @@ namespace IxraTia.Sante.ViewModels.Wrappers
         /// </summary>
         public ObservableCollection<QuestionWrapper> AssociatedQuestions
         {
-            get { return _associatedQuestion; }
+            get { return _associatedQuestions; }
             set
             {
-                _associatedQuestion = value;
+                _associatedQuestions = value;
                 RaisePropertyChanged(nameof(AssociatedQuestions));
             }
         }

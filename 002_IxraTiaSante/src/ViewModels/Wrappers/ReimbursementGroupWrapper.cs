@@ -39,7 +39,7 @@ namespace IxraTia.Sante.ViewModels.Wrappers
             ActList = reimbursement.ActsList;
             var beneficiaries = new List<string>();
             // Gathers the last names of every beneficiary across all the user's memberships.
-            Constants.User.Memberships.Select(x => x.BeneficiatiesList).ToList().ForEach(x => beneficiaries.AddRange(x.Beneficiaries.Select(y => y.LastName)));
+            Constants.User.Memberships.Select(x => x.BeneficiariesList).ToList().ForEach(x => beneficiaries.AddRange(x.Beneficiaries.Select(y => y.LastName)));
             // A payment counts as third-party when its beneficiary text contains none of those
             // last names; the match is case-sensitive and by substring. With no beneficiaries at
             // all every payment is third-party.

@@ -27,14 +27,14 @@ namespace IxraTia.Sante.ViewModels.Wrappers
 
             // This formatted text is built but never stored; only the markup string below reaches
             // the bindings.
-            var beneficiayText = new FormattedString();
+            var beneficiaryText = new FormattedString();
 
-            beneficiayText.Spans.Add(new Span
+            beneficiaryText.Spans.Add(new Span
             {
                 Text = resource["LblBeneficiary"]
             });
 
-            beneficiayText.Spans.Add(new Span
+            beneficiaryText.Spans.Add(new Span
             {
                 Text = $" -> <i>{StringHelper.CamelCase(act.BeneficiaryFirstName)}</i>",
                 ForegroundColor = Constants.DarkBlue,

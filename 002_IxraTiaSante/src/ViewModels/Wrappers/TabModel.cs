@@ -8,13 +8,13 @@ namespace IxraTia.Sante.ViewModels.Wrappers
     /// </summary>
     public class TabModel : BaseRaiseEvent
     {
-        private string _tiktle;
+        private string _title;
         public string Title
         {
-            get => _tiktle;
+            get => _title;
             set
             {
-                _tiktle = value;
+                _title = value;
                 RaisePropertyChanged("Title");
             }
         }
