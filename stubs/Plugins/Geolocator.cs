@@ -66,8 +66,8 @@ namespace Plugin.Geolocator
 
         public Task<IEnumerable<Address>> GetAddressesForPositionAsync(Position position, string mapKey = null)
         {
-            IEnumerable<Address> addresses = position == null ? new Address[0] : new[] { new Address { Latitude = position.Latitude, Longitude = position.Longitude } };
-            return Task.FromResult(addresses);
+            return Task.FromResult<IEnumerable<Address>>(position == null ? new Address[0] : new[] { new Address { Latitude = position.Latitude, Longitude = position.Longitude } });
+
         }
 
         public Task<IEnumerable<Position>> GetPositionsForAddressAsync(string address, string mapKey = null)

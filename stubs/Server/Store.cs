@@ -85,7 +85,8 @@ namespace StandIn.Server
         public static string Str(JsonNode node) => node?.GetValueKind() == JsonValueKind.String ? node.GetValue<string>() : node?.ToString() ?? "";
 
         public static DateTime? Date(JsonNode node) =>
-            DateTime.TryParse(Str(node), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : (DateTime?)null;
+            DateTime.TryParse(Str(node), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null;
+
 
         public static decimal Amount(JsonNode node) =>
             decimal.TryParse(Str(node).Replace(',', '.'), NumberStyles.Number, CultureInfo.InvariantCulture, out var d) ? d : 0m;

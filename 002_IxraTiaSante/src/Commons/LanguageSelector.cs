@@ -22,8 +22,8 @@ namespace IxraTia.Sante.Commons
             {
                 // ResourceManager returns null when the key is found in no resource set, including
                 // the neutral fallback.
-                var t = ResourceManager.GetString(key, CurrentCultureInfo);
-                return t;
+                return ResourceManager.GetString(key, CurrentCultureInfo);
+
             }
         }
 

@@ -110,7 +110,7 @@ namespace IxraTia.Sante.Helpers
                 // MailAddress rejects malformed input with FormatException, and an empty or null
                 // one with ArgumentException. The regex then requires a bare local@domain form,
                 // so display-name forms that MailAddress accepts still fail.
-                var addr = new System.Net.Mail.MailAddress(email);
+                new System.Net.Mail.MailAddress(email);
                 result = true;
             }
             catch (Exception e) when (e is FormatException || e is ArgumentException)
@@ -134,9 +134,7 @@ namespace IxraTia.Sante.Helpers
             if (!string.IsNullOrEmpty(tel))
             {
                 // Verify if the phone number is french type but with extensible norm + FR, BE, CH, LX..
-                var result = Regex.IsMatch(tel, @"^(0|\+)[1-9]+([-. ]?[0-9]+)*$");
-
-                return result;
+                return Regex.IsMatch(tel, @"^(0|\+)[1-9]+([-. ]?[0-9]+)*$");
             }
             else return true;
         }
@@ -148,9 +146,7 @@ namespace IxraTia.Sante.Helpers
         public static bool IsValidCodePostalFormat(string cp)
         {
             // Exactly five or six digits. A null argument makes Regex.IsMatch throw.
-            var result = Regex.IsMatch(cp, @"^[0-9]{5,6}$");
-
-            return result;
+            return Regex.IsMatch(cp, @"^[0-9]{5,6}$");
         }
 
 
@@ -161,11 +157,10 @@ namespace IxraTia.Sante.Helpers
         /// <returns></returns>
         public static string ChangeNullToEmptyString(string str)
         {
-            var valueProperty = string.IsNullOrEmpty(str)
+            return string.IsNullOrEmpty(str)
                     ? ""
                     : str;
 
-            return valueProperty;
         }
 
 

@@ -124,8 +124,7 @@ public class AuthService : IAuthService
                     if (externalId != null)
                     {
                         AccessToken = loginResult.AccessToken;
-                        var _dataTransferHandlerService = new DataTransferHandlerService();
-                        var success = await _dataTransferHandlerService.UpdateMemberAsync();
+                        var success = await new DataTransferHandlerService().UpdateMemberAsync();
                         if (!success)
                         {
                             await LogoutAsync();
@@ -204,8 +203,8 @@ public class AuthService : IAuthService
         {
             try
             {
-                var _dataTransferHandlerService = new DataTransferHandlerService();
-                return await _dataTransferHandlerService.UpdateEmailAsync(Preferences.Get("oauth_login", ""));
+                return await new DataTransferHandlerService().UpdateEmailAsync(Preferences.Get("oauth_login", ""));
+
             }
             catch (Exception e)
             {

@@ -86,7 +86,7 @@ namespace IxraTia.Sante.Services
             };
             // Insert-or-replace keyed on section id, so running this again renames a section in
             // place instead of adding a copy.
-            bool inserted = await _repositoryFactory.GetSectionRepository().InsertOrReplaceItemsAsync(liste);
+            await _repositoryFactory.GetSectionRepository().InsertOrReplaceItemsAsync(liste);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace IxraTia.Sante.Services
             };
             // Insert-or-replace keyed on question id. Texts that appear twice, such as question 4
             // and question 74, are kept as separate rows because their ids and sections differ.
-            bool inserted = await _repositoryFactory.GetQuestionRepository().InsertOrReplaceItemsAsync(liste);
+            await _repositoryFactory.GetQuestionRepository().InsertOrReplaceItemsAsync(liste);
         }
 
         /// <summary>
@@ -647,7 +647,7 @@ namespace IxraTia.Sante.Services
             // Insert-or-replace keyed on answer id: running this again overwrites each answer with
             // the wording for the current messaging flag. Rows whose ids are not in this list are
             // left untouched.
-            bool inserted = await _repositoryFactory.GetAnswerRepository().InsertOrReplaceItemsAsync(liste);
+            await _repositoryFactory.GetAnswerRepository().InsertOrReplaceItemsAsync(liste);
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace IxraTia.Sante.Services
             };
             // Insert-or-replace keyed on link id: changing the pair of questions under an existing
             // id overwrites that link. A link that is dropped from this list is not deleted.
-            bool inserted = await _repositoryFactory.GetAssociatedQuestionRepository().InsertOrReplaceItemsAsync(liste);
+            await _repositoryFactory.GetAssociatedQuestionRepository().InsertOrReplaceItemsAsync(liste);
         }
 
         /// <summary>
@@ -968,7 +968,7 @@ namespace IxraTia.Sante.Services
             // Insert-or-replace keyed on country id. Changing a code or name here rewrites the row
             // on the next feed, while any id already stored elsewhere keeps pointing at the same
             // row.
-            bool inserted = await _repositoryFactory.GetCountryRepository().InsertOrReplaceItemsAsync(liste);
+            await _repositoryFactory.GetCountryRepository().InsertOrReplaceItemsAsync(liste);
         }
     }
 }

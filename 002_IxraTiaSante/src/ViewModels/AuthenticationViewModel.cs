@@ -590,8 +590,7 @@ namespace IxraTia.Sante.ViewModels
         {
             try
             {
-                var key = await SecureStorage.GetAsync("oauth_key");
-                return key;
+                return await SecureStorage.GetAsync("oauth_key");
             }
             catch (Exception ex)
             {
@@ -642,10 +641,8 @@ namespace IxraTia.Sante.ViewModels
 
         static void SetUserLanguage()
         {
-            var language = Preferences.Get("language", string.Empty);
-
             // Only "FRA" selects French. An empty or any other stored value falls back to English.
-            Constants.CultureInfo = language == "FRA" ? "FR" : "EN";
+            Constants.CultureInfo = Preferences.Get("language", string.Empty) == "FRA" ? "FR" : "EN";
         }
 
         async Task ShowFirstConnectionPopupIfNeeded()
@@ -669,7 +666,8 @@ namespace IxraTia.Sante.ViewModels
                 await _navigation.PushPopupAsync(new PopupAlertView(_navigation, Resources["MsgRoot"], tcs: tcsPopup));
                 // The app waits for the user to dismiss the root alert before closing. Init
                 // returns true so that no further setup runs.
-                bool popupResult = await tcsPopup.Task;
+                await tcsPopup.Task;
+
 
                 DependencyService.Get<IDeviceService>().CloseApp();
 

@@ -98,8 +98,7 @@ namespace IxraTia.Sante.ViewModels
 
             // Only the stored value "FRA" selects French. Any other value, including an empty or
             // missing preference, gives "EN".
-            string temp = Preferences.Get("language", string.Empty);
-            Constants.CultureInfo = (temp == "FRA") ? "FR" : "EN";
+            Constants.CultureInfo = (Preferences.Get("language", string.Empty) == "FRA") ? "FR" : "EN";
 
             // Resources must be built before SetDynamicLabels, because that method reads button
             // labels from it.
@@ -568,9 +567,8 @@ namespace IxraTia.Sante.ViewModels
 
                 string dest = param as string;
 
-                string menuDest = dest;
+                switch (dest)
 
-                switch (menuDest)
                 {
                     #region Dashboard footer Menus
 

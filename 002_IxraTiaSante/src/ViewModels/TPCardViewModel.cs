@@ -197,8 +197,8 @@ namespace IxraTia.Sante.ViewModels
         {
             try
             {
-                var key = await SecureStorage.GetAsync("oauth_key");
-                return key;
+                return await SecureStorage.GetAsync("oauth_key");
+
             }
             catch (Exception)
             {
@@ -506,7 +506,6 @@ namespace IxraTia.Sante.ViewModels
                 if (IsBusy) return;
                 IsBusy = true;
 
-                int pageCount = TpCards?.Select(x => x.Card).Count() ?? 0;
                 if (Position > 0)
                 {
                     Position--;

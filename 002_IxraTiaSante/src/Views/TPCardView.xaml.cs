@@ -62,7 +62,8 @@ namespace IxraTia.Sante.Views
                 // Only iOS forwards pinches to the visible ZoomImage; the cast assumes the first
                 // visible view is one.
                 CarouselZoom.VisibleViews[0].IsEnabled = true;
-                ((ZoomImage)CarouselZoom.VisibleViews[0]).OnPinchUpdated((ZoomImage)CarouselZoom.VisibleViews[0], e);
+                ((ZoomImage)CarouselZoom.VisibleViews[0]).OnPinchUpdated(CarouselZoom.VisibleViews[0], e);
+
             }
         }
     }

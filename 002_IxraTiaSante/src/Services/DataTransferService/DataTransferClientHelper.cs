@@ -65,25 +65,21 @@ namespace IxraTia.Sante.Services.DataTransferService
                         FinishUserSession();
                         return default!;
                     }
-                    var uriString = route;
                     var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
-                        httpMethod, uriString, jsonContent);
+                        httpMethod, route, jsonContent);
 
                     _loggerService.Info("**************************************************************************************************************");
-                    _loggerService.Info("##### API : " + uriString);
+                    _loggerService.Info("##### API : " + route);
                     _loggerService.Info("##### Header : " + string.Join(", ", request.Headers.Select(header => header.Key)));
                     _loggerService.Info("##### Json : " + jsonContent);
 
                     var response = await client.SendAsync(request, cancellationToken);
 
-                    var encoding = System.Text.Encoding.UTF8;
-
                     // The body is read before the status check so that error responses are logged
                     // too. It is always decoded as UTF-8, whatever charset the response declares.
-                    var convert = encoding.GetString(await response.Content.ReadAsByteArrayAsync());
-                    var result = convert;
+                    var result = System.Text.Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync());
 
                     _loggerService.Info("##### Result :" + result);
 
@@ -102,12 +98,11 @@ namespace IxraTia.Sante.Services.DataTransferService
                     // Parsing runs on the thread pool. A parse error is recorded here and yields
                     // default. If the token is already cancelled, Task.Run throws, and the outer
                     // catch handles it.
-                    var deserializeResult = await Task.Run(() =>
+                    return await Task.Run(() =>
                     {
                         try
                         {
-                            var convert = JsonConvert.DeserializeObject<TResult>(result);
-                            return convert;
+                            return JsonConvert.DeserializeObject<TResult>(result);
                         }
                         catch (Exception ex)
                         {
@@ -117,10 +112,6 @@ namespace IxraTia.Sante.Services.DataTransferService
                             return default(TResult);
                         }
                     }, cancellationToken);
-
-
-
-                    return deserializeResult;
                 }
 
                 return default!;
@@ -150,25 +141,21 @@ namespace IxraTia.Sante.Services.DataTransferService
             {
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
-                    var uriString = route;
                     var client = GetClient(cancellationToken);
 
                     var request = CreateQualarelRolesHttpRequestMessage(
-                        httpMethod, uriString, jsonContent);
+                        httpMethod, route, jsonContent);
 
                     _loggerService.Info("**************************************************************************************************************");
                     // Logs the full address (base plus route), where the other methods log only
                     // the route.
-                    _loggerService.Info($"##### API : {client.BaseAddress}{uriString}");
+                    _loggerService.Info($"##### API : {client.BaseAddress}{route}");
                     _loggerService.Info("##### Header : " + string.Join(", ", request.Headers.Select(header => header.Key)));
                     _loggerService.Info("##### Json : " + jsonContent);
 
                     var response = await client.SendAsync(request, cancellationToken);
 
-                    var encoding = System.Text.Encoding.UTF8;
-
-                    var convert = encoding.GetString(await response.Content.ReadAsByteArrayAsync());
-                    var result = convert;
+                    var result = System.Text.Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync());
 
                     _loggerService.Info("##### Result :" + result);
 
@@ -212,14 +199,13 @@ namespace IxraTia.Sante.Services.DataTransferService
                         FinishUserSession();
                         return null;
                     }
-                    var uriString = route;
                     var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
-                        httpMethod, uriString, jsonContent);
+                        httpMethod, route, jsonContent);
 
                     _loggerService.Info("**************************************************************************************************************");
-                    _loggerService.Info("##### API : " + uriString);
+                    _loggerService.Info("##### API : " + route);
                     _loggerService.Info("##### Header : " + string.Join(", ", request.Headers.Select(header => header.Key)));
                     _loggerService.Info("##### Json : " + jsonContent);
 
@@ -266,14 +252,13 @@ namespace IxraTia.Sante.Services.DataTransferService
                         FinishUserSession();
                         return default!;
                     }
-                    var uriString = route;
                     var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
-                        DataSyncHttpMethod.Put, uriString, jsonContent);
+                        DataSyncHttpMethod.Put, route, jsonContent);
 
                     _loggerService.Info("**************************************************************************************************************");
-                    _loggerService.Info("##### API : " + uriString);
+                    _loggerService.Info("##### API : " + route);
                     _loggerService.Info("##### Header : " + string.Join(", ", request.Headers.Select(header => header.Key)));
                     _loggerService.Info("##### Json : " + jsonContent);
 
@@ -294,12 +279,11 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return default(TResult);
                     }
 
-                    var deserializeResult = await Task.Run(() =>
+                    return await Task.Run(() =>
                     {
                         try
                         {
-                            var convert = JsonConvert.DeserializeObject<TResult>(result);
-                            return convert;
+                            return JsonConvert.DeserializeObject<TResult>(result);
                         }
                         catch (Exception ex)
                         {
@@ -309,8 +293,6 @@ namespace IxraTia.Sante.Services.DataTransferService
                             return default(TResult);
                         }
                     }, cancellationToken);
-
-                    return deserializeResult;
                 }
 
                 return default!;
@@ -338,14 +320,13 @@ namespace IxraTia.Sante.Services.DataTransferService
                         FinishUserSession();
                         return default!;
                     }
-                    var uriString = route; ;
                     var client = GetClient(cancellationToken);
 
                     var request = CreateHttpRequestMessage(
-                        DataSyncHttpMethod.Patch, uriString, jsonContent);
+                        DataSyncHttpMethod.Patch, route, jsonContent);
 
                     _loggerService.Info("**************************************************************************************************************");
-                    _loggerService.Info("##### API : " + uriString);
+                    _loggerService.Info("##### API : " + route);
                     _loggerService.Info("##### Header : " + string.Join(", ", request.Headers.Select(header => header.Key)));
                     _loggerService.Info("##### Json : " + jsonContent);
 
@@ -364,12 +345,11 @@ namespace IxraTia.Sante.Services.DataTransferService
                         return default(TResult);
                     }
 
-                    var deserializeResult = await Task.Run(() =>
+                    return await Task.Run(() =>
                     {
                         try
                         {
-                            var convert = JsonConvert.DeserializeObject<TResult>(result);
-                            return convert;
+                            return JsonConvert.DeserializeObject<TResult>(result);
                         }
                         catch (Exception ex)
                         {
@@ -379,8 +359,6 @@ namespace IxraTia.Sante.Services.DataTransferService
                             return default(TResult);
                         }
                     }, cancellationToken);
-
-                    return deserializeResult;
                 }
 
                 return default!;

@@ -42,8 +42,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                 string system = Device.RuntimePlatform == "Android" ? "android" : "ios";
                 string route = "/auth?version=" + AppInfo.VersionString + "&systeme=" + system + "&bundle_id=" + AppInfo.PackageName;
 
-                VersionWebDTO getVersion = await _dataTransferClientHelper.SendClientAsync<VersionWebDTO>(route, DataSyncHttpMethod.Get);
-                return getVersion;
+                return await _dataTransferClientHelper.SendClientAsync<VersionWebDTO>(route, DataSyncHttpMethod.Get);
             }
             catch (Exception e)
             {
@@ -665,8 +664,7 @@ namespace IxraTia.Sante.Services.DataTransferService
                 };
                 // The helper's bool is returned as is. An exception gives false, the same as a
                 // refused update.
-                bool response = await _dataTransferClientHelper.SendQualarelRolesAsync(route, DataSyncHttpMethod.PostJson, JsonConvert.SerializeObject(parameters));
-                return response;
+                return await _dataTransferClientHelper.SendQualarelRolesAsync(route, DataSyncHttpMethod.PostJson, JsonConvert.SerializeObject(parameters));
             }
             catch (Exception e)
             {
@@ -683,8 +681,8 @@ namespace IxraTia.Sante.Services.DataTransferService
             {
                 string route = "/updatemember";
                 // Sends no body, only the route.
-                bool response = await _dataTransferClientHelper.SendQualarelRolesAsync(route, DataSyncHttpMethod.PostJson);
-                return response;
+                return await _dataTransferClientHelper.SendQualarelRolesAsync(route, DataSyncHttpMethod.PostJson);
+
             }
             catch (Exception e)
             {
