@@ -11,9 +11,9 @@ namespace IxraTia.Sante.Droid.Adapters
     class CustomPrintDocumentAdapter : PrintDocumentAdapter
     {
         internal string FileToPrint { get; set; }
-        internal CustomPrintDocumentAdapter(string fileDesc)
+        internal CustomPrintDocumentAdapter(string filePath)
         {
-            this.FileToPrint = fileDesc;
+            this.FileToPrint = filePath;
         }
 
         public override void OnLayout(PrintAttributes oldAttributes, PrintAttributes newAttributes, CancellationSignal cancellationSignal, LayoutResultCallback callback, Bundle extras)

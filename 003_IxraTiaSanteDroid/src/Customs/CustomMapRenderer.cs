@@ -46,7 +46,7 @@ namespace IxraTia.Sante.Droid.Customs
                     // Constants.Pins (CreateMarker adds each marker). An empty or null list leaves
                     // the map empty.
                     NativeMap.Clear();
-                    _markerOptionsPinDictionary.Clear();
+                    _markerPinDictionary.Clear();
                     if (Constants.Pins?.Any() == true)
                     {
                         foreach (var pin in Constants.Pins)
@@ -64,7 +64,7 @@ namespace IxraTia.Sante.Droid.Customs
                 {
                     // First throws when no recorded marker maps to this pin. The match uses
                     // equality of the Pin objects, not their positions.
-                    var kvp = _markerOptionsPinDictionary.First(x => x.Value == pin);
+                    var kvp = _markerPinDictionary.First(x => x.Value == pin);
                     kvp.Key.ShowInfoWindow();
                 }
 
@@ -85,7 +85,7 @@ namespace IxraTia.Sante.Droid.Customs
         /// Links each native marker to the pin it was built from, so a pin sent with
         /// "InfoWindow"/"Open" can open its marker's window.
         /// </summary>
-        private Dictionary<Marker, Pin> _markerOptionsPinDictionary;
+        private Dictionary<Marker, Pin> _markerPinDictionary;
 
         private BindableMap _formsMap;
 
@@ -109,7 +109,7 @@ namespace IxraTia.Sante.Droid.Customs
             }
             // Recreated on every element change, so markers recorded for an earlier element are
             // forgotten.
-            _markerOptionsPinDictionary = new Dictionary<Marker, Pin>();
+            _markerPinDictionary = new Dictionary<Marker, Pin>();
         }
 
         protected override void OnMapReady(GoogleMap map)
@@ -146,7 +146,7 @@ namespace IxraTia.Sante.Droid.Customs
             marker.SetSnippet(pin.Address);
             marker.SetIcon(GetIcon());
 
-            _markerOptionsPinDictionary.Add(NativeMap.AddMarker(marker), pin);
+            _markerPinDictionary.Add(NativeMap.AddMarker(marker), pin);
             return marker;
         }
 
@@ -222,28 +222,28 @@ namespace IxraTia.Sante.Droid.Customs
         /// </summary>
         BitmapDescriptor GetIcon()
         {
-            Bitmap mIcon = null;
+            Bitmap icon = null;
             switch (Constants.PraticianCode)
             {
-                case "OPTI": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.opti); break;
-                case "CHRF": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.chrf); break;
-                case "DENT": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.dent); break;
-                case "IMPL": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.impl); break;
-                case "PHAR": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.phar); break;
-                case "HOSP": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.hosp); break;
-                case "AUDI": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.audi); break;
-                case "AUXI": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.auxi); break;
-                case "LABO": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.labo); break;
-                case "RADL": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.radl); break;
-                case "INFI": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.infi); break;
-                case "KINE": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.kine); break;
-                case "PSYC": mIcon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.psyc); break;
+                case "OPTI": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.opti); break;
+                case "CHRF": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.chrf); break;
+                case "DENT": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.dent); break;
+                case "IMPL": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.impl); break;
+                case "PHAR": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.phar); break;
+                case "HOSP": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.hosp); break;
+                case "AUDI": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.audi); break;
+                case "AUXI": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.auxi); break;
+                case "LABO": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.labo); break;
+                case "RADL": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.radl); break;
+                case "INFI": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.infi); break;
+                case "KINE": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.kine); break;
+                case "PSYC": icon = BitmapFactory.DecodeResource(Context.Resources, Resource.Drawable.psyc); break;
             }
 
-            Bitmap croppedImage = Bitmap.CreateScaledBitmap(mIcon, 100, 125, true);
-            mIcon.Recycle();
+            Bitmap scaledIcon = Bitmap.CreateScaledBitmap(icon, 100, 125, true);
+            icon.Recycle();
 
-            return BitmapDescriptorFactory.FromBitmap(croppedImage);
+            return BitmapDescriptorFactory.FromBitmap(scaledIcon);
         }
 
         /// <summary>

@@ -90,9 +90,9 @@ namespace IxraTia.Sante.Droid.Customs
                         if (uri != null)
                         {
                             using var input = System.IO.File.OpenRead(filePath);
-                            var progress = resolver.OpenOutputStream(uri);
-                            await input.CopyToAsync(progress);
-                            progress.Close();
+                            var output = resolver.OpenOutputStream(uri);
+                            await input.CopyToAsync(output);
+                            output.Close();
                             Toast.MakeText(context, Preferences.Get("language", string.Empty) == "FRA" ? "Fichier disponible dans le dossier Téléchargement" : "File available in Download folder", ToastLength.Long).Show();
                         }
                         else
@@ -172,7 +172,7 @@ namespace IxraTia.Sante.Droid.Customs
             #region "Variables"
 
             public IValueCallback mUploadMessage;
-            private Android.Net.Uri _currentPhotoPath;
+            private Android.Net.Uri _currentPhotoUri;
             private readonly Context activity;
 
             #endregion "Variables"
@@ -203,7 +203,7 @@ namespace IxraTia.Sante.Droid.Customs
                             {
                                 if (mUploadMessage != null)
                                 {
-                                    var results = new[] { _currentPhotoPath };
+                                    var results = new[] { _currentPhotoUri };
                                     mUploadMessage.OnReceiveValue(results);
                                 }
                             }
@@ -274,7 +274,7 @@ namespace IxraTia.Sante.Droid.Customs
 
                                     var photoUri = FileProvider.GetUriForFile(activity, activity.PackageName + ".fileprovider", photoFile);
 
-                                    _currentPhotoPath = photoUri;
+                                    _currentPhotoUri = photoUri;
 
                                     Intent takePictureIntent = new Intent(MediaStore.ActionImageCapture);
 
@@ -385,14 +385,13 @@ namespace IxraTia.Sante.Droid.Customs
             {
                 try
                 {
-                    var extraData = new JsValue();
 
                     if (new Uri(url).GetLeftPart(UriPartial.Authority) == new Uri(IxraTia.Sante.Commons.Settings.MSX).GetLeftPart(UriPartial.Authority))
                     {
                         var authService = Xamarin.Forms.DependencyService.Get<IxraTia.Sante.Services.Interfaces.IAuthService>();
-                        var jsGetValues = "sessionStorage.setItem('access_token', '" + authService.AccessToken.Replace("\\", "\\\\").Replace("'", "\\'") + "');" +
+                        var jsSetTokens = "sessionStorage.setItem('access_token', '" + authService.AccessToken.Replace("\\", "\\\\").Replace("'", "\\'") + "');" +
                                           "sessionStorage.setItem('id_token', '" + authService.IdToken.Replace("\\", "\\\\").Replace("'", "\\'") + "')";
-                        view.EvaluateJavascript(jsGetValues, null);
+                        view.EvaluateJavascript(jsSetTokens, null);
                     }
                 }
                 catch (Exception) { }

@@ -68,7 +68,7 @@ namespace IxraTia.Sante.Droid.Services
                     cartePath.Mkdir();
                 }
                 
-                int verify = 1;
+                int rectoNumber = 1;
                 int iteration = 1;
                 using (ZipInputStream zis = new ZipInputStream(new FileStream(System.IO.Path.Combine(FileSystem.AppDataDirectory, "CarteTP.zip"),
                                                                               mode: FileMode.Open, access: FileAccess.ReadWrite, share: FileShare.None)))
@@ -77,16 +77,16 @@ namespace IxraTia.Sante.Droid.Services
                     {
                         zName = zipEntry.Name;
                         string extension = System.IO.Path.GetExtension(zName);
-                        string b = zName?.ToLower().Split('_').Last()?.Split('.').First() ?? "";
-                        if (b == $"recto{verify}")
+                        string entryTag = zName?.ToLower().Split('_').Last()?.Split('.').First() ?? "";
+                        if (entryTag == $"recto{rectoNumber}")
                         {
                             zName = $"CarteTiersPayant_recto_{certificateId}_{iteration}{extension}";
                         }
-                        else if (b == $"verso{1 + verify}")
+                        else if (entryTag == $"verso{1 + rectoNumber}")
                         {
                             zName = $"CarteTiersPayant_verso_{certificateId}_{iteration}{extension}";
                         }
-                        else if (b == $"datamatrix{2 + verify}")
+                        else if (entryTag == $"datamatrix{2 + rectoNumber}")
                         {
                             zName = $"CarteTiersPayant_datamatrix_{certificateId}_{iteration}{extension}";
                         }
@@ -110,7 +110,7 @@ namespace IxraTia.Sante.Droid.Services
 
                             if (newImagesFilesName.Count % 3 == 0)
                             {
-                                verify += 3;
+                                rectoNumber += 3;
                                 iteration++;
                             }
                         }

@@ -39,9 +39,9 @@ namespace IxraTia.Sante.Droid.Services
                 inputStream.CopyTo(outStream);
             }
 
-            var filePathCopie = filePath;
             var printManager = (PrintManager)Xamarin.Essentials.Platform.CurrentActivity.GetSystemService(Context.PrintService);
-            var printAdapter = new CustomPrintDocumentAdapter(filePathCopie);
+            var printAdapter = new CustomPrintDocumentAdapter(filePath);
+
             printManager.Print(fileName, printAdapter, null);
         }
     }

@@ -10,7 +10,6 @@ using IxraTia.Sante.Services.Interfaces;
 using Plugin.CurrentActivity;
 using PageUpX.Core.Log;
 using Xamarin.Forms;
-using AndroidConfig = Com.Prirarex.Innsochat.PrirarexChat.Config;
 
 [assembly: Dependency(typeof(IxraTia.Sante.Droid.Services.PrirarexChatService))]
 

@@ -79,7 +79,7 @@ namespace Xamarin.Forms.Platform.Android
 
         public void StartTimer(TimeSpan interval, Func<bool> callback) => _ui.StartTimer(interval, callback);
 
-        public void QuitApplication() => (Xamarin.Essentials.Platform.CurrentActivity)?.Finish();
+        public void QuitApplication() => Xamarin.Essentials.Platform.CurrentActivity?.Finish();
 
         /// <summary>A text takes 8 units a character on a line of 20 units.</summary>
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)

@@ -59,9 +59,9 @@ namespace Android.Webkit
             var file = query != null && query.Success ? WebUtility.UrlDecode(query.Groups[1].Value) : null;
             if (file == null || !System.IO.File.Exists(file))
                 return;
-            var bytes = Encoding.Latin1.GetString(System.IO.File.ReadAllBytes(file));
-            screen.Line(bytes.StartsWith("%PDF", StringComparison.Ordinal)
-                ? "(pdf: " + file + ", " + Pages(bytes) + ")"
+            var text = Encoding.Latin1.GetString(System.IO.File.ReadAllBytes(file));
+            screen.Line(text.StartsWith("%PDF", StringComparison.Ordinal)
+                ? "(pdf: " + file + ", " + Pages(text) + ")"
                 : "(file: " + file + ")");
         }
 

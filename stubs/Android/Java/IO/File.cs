@@ -5,7 +5,7 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object
     {
-        private static readonly Random Names = new Random();
+        private static readonly Random RandomNames = new Random();
         private readonly string _path;
 
         public File(string pathname)
@@ -39,7 +39,7 @@ namespace Java.IO
         {
             while (true)
             {
-                var file = new File(directory, prefix + (uint)Names.Next() + (suffix ?? ".tmp"));
+                var file = new File(directory, prefix + (uint)RandomNames.Next() + (suffix ?? ".tmp"));
                 if (file.Exists())
                     continue;
                 System.IO.File.Create(file._path).Dispose();
