@@ -17,7 +17,7 @@ namespace IxraTia.Sante.Tests
             var root = new DirectoryInfo(System.AppContext.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "IxraTia.Sante.sln")))
                 root = root.Parent;
-            var keys = new[] { "IxraTia.Sante", "003_IxraTiaSanteDroid" }
+            var keys = new[] { "IxraTia.Sante", "IxraTia.Sante.Droid" }
                 .SelectMany(d => Directory.EnumerateFiles(Path.Combine(root.FullName, d, "src"), "*.*", SearchOption.AllDirectories))
                 .Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml"))
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"(?<![.\w])Resources\[""?([A-Z]\w+)""?\]|nameof\(Properties\.SanteResources\.(\w+)\)").Select(m => m.Groups[1].Value + m.Groups[2].Value))
