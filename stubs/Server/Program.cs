@@ -15,7 +15,8 @@
 //                                   e-mail alerts off, e-statements on, no capacity.
 //     Member 300789 (Chloé PETIT) has no account: sign up with membership number 300789.
 //   Data files and the rules computed from them: data/README.md. Nothing is written back: changes
-//   last for the server's run.
+//   last for the server's run. Sessions outlast a restart: the tokens are signed with the TokenKey of
+//   data/tenant.json and stay valid until they expire (a refresh token works once per run).
 //
 // In-process use (tests, the stand-in phone):
 //   WebApplication app = StandIn.Server.StandInServer.Start(port, dataDir = null);

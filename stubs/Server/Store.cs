@@ -1,8 +1,11 @@
 // Stand-in for the insurer's back-office data behind its API and sign-in tenant: the data files of
 // data/ (see data/README.md) loaded into memory at start. Changes made through the API or the
-// sign-in forms stay in memory for the server's run; the files are never written.
+// sign-in forms stay in memory for the server's run; the files are never written. The tokens it
+// issues are signed with data/tenant.json's TokenKey, so a session outlives a restart.
+using System.Buffers.Text;
 using System.Globalization;
 using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -31,7 +34,6 @@ namespace StandIn.Server
         public readonly JsonObject Contacts, Contracts, Countries, Partners, Tenant;
         public readonly JsonArray Apps;
         public readonly List<Mail> Outbox = new List<Mail>();
-        readonly Dictionary<string, (string AccountId, DateTime Expires)> _ipaasTokens = new Dictionary<string, (string, DateTime)>();
 
         public Store(string dataDir)
         {
@@ -56,17 +58,32 @@ namespace StandIn.Server
         public JsonObject MemberByNumber(string number) =>
             Members.FirstOrDefault(m => Memberships(m).Any(a => Str(a["AdhesionDetails"]["IdInterneAdherent"]) == number?.Trim()));
 
-        public string IssueIpaasToken(Account account, DateTime expires)
-        {
-            var token = NewId(32);
-            _ipaasTokens[token] = (account.Id, expires);
-            return token;
-        }
+        public string IssueIpaasToken(Account account, DateTime expires) => IssueToken("ipaas", account.Id, expires);
 
         // Null for a missing, unknown or expired token.
         public Account AccountByIpaasToken(string token) =>
-            token != null && _ipaasTokens.TryGetValue(token, out var t) && t.Expires > DateTime.UtcNow
-                ? Accounts.FirstOrDefault(a => a.Id == t.AccountId) : null;
+            ReadToken("ipaas", token) is string[] t ? Accounts.FirstOrDefault(a => a.Id == t[1]) : null;
+
+        // A token of its kind: kind, account id, expiry (UTC ticks), a random id and the given fields,
+        // then their HMAC-SHA256 signature.
+        public string IssueToken(string kind, string accountId, DateTime expires, params string[] fields)
+        {
+            var body = Base64Url.EncodeToString(Encoding.UTF8.GetBytes(string.Join("\n", new[] { kind, accountId, expires.Ticks.ToString(CultureInfo.InvariantCulture), NewId(16) }.Concat(fields))));
+            return body + "." + Signature(body);
+        }
+
+        // The fields of a token of that kind whose signature holds and that has not expired; else null.
+        public string[] ReadToken(string kind, string token)
+        {
+            var parts = token?.Split('.');
+            if (parts?.Length != 2 || parts[1] != Signature(parts[0]))
+                return null;
+            var fields = Encoding.UTF8.GetString(Base64Url.DecodeFromChars(parts[0])).Split('\n');
+            return fields[0] == kind && new DateTime(long.Parse(fields[2], CultureInfo.InvariantCulture), DateTimeKind.Utc) > DateTime.UtcNow ? fields : null;
+        }
+
+        string Signature(string body) =>
+            Base64Url.EncodeToString(HMACSHA256.HashData(Convert.FromHexString(Str(Tenant["TokenKey"])), Encoding.ASCII.GetBytes(body)));
 
         // ---- helpers over the wire-shaped member aggregate ----
 
