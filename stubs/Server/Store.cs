@@ -34,6 +34,7 @@ namespace StandIn.Server
         public readonly JsonObject Contacts, Contracts, Countries, Partners, Tenant;
         public readonly JsonArray Apps;
         public readonly List<Mail> Outbox = new List<Mail>();
+        readonly byte[] _tokenKey;
 
         public Store(string dataDir)
         {
@@ -45,6 +46,7 @@ namespace StandIn.Server
             Countries = Load("countries.json").AsObject();
             Partners = Load("partners.json").AsObject();
             Tenant = Load("tenant.json").AsObject();
+            _tokenKey = Convert.FromHexString(Str(Tenant["TokenKey"]));
             Apps = Load("apps.json").AsArray();
         }
 
@@ -79,11 +81,13 @@ namespace StandIn.Server
             if (parts?.Length != 2 || parts[1] != Signature(parts[0]))
                 return null;
             var fields = Encoding.UTF8.GetString(Base64Url.DecodeFromChars(parts[0])).Split('\n');
-            return fields[0] == kind && new DateTime(long.Parse(fields[2], CultureInfo.InvariantCulture), DateTimeKind.Utc) > DateTime.UtcNow ? fields : null;
+            return fields[0] == kind && Expiry(fields) > DateTime.UtcNow ? fields : null;
         }
 
+        public static DateTime Expiry(string[] token) => new DateTime(long.Parse(token[2], CultureInfo.InvariantCulture), DateTimeKind.Utc);
+
         string Signature(string body) =>
-            Base64Url.EncodeToString(HMACSHA256.HashData(Convert.FromHexString(Str(Tenant["TokenKey"])), Encoding.ASCII.GetBytes(body)));
+            Base64Url.EncodeToString(HMACSHA256.HashData(_tokenKey, Encoding.ASCII.GetBytes(body)));
 
         // ---- helpers over the wire-shaped member aggregate ----
 
